@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+using System.Windows.Media.Imaging;
+using System.Reflection;
+using System;
+
+namespace Intel.SBA.Common.UI.Extentions
+{
+    public static class ViewModelExtensions
+    {
+        public static BitmapImage SetBitmap(
+            this Assembly assemblyName, string resourcePath)
+        {
+            // Builds a pack-style relative URI. For example, "Images/a.png" becomes "/<assembly
+            // full name>;component/Images/a.png".
+            string FilePath = string.Format("/{0};component/{1}", assemblyName.FullName, resourcePath);
+            BitmapImage image = new BitmapImage(new Uri(FilePath, UriKind.Relative));
+            return image;
+        }
+    }
+}

@@ -1,0 +1,53 @@
+namespace Intel.SBA.Utils
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Exception in case service could not be configured
+    /// </summary>
+    public class ServiceNotConfiguredException : SBAException
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ServiceNotConfiguredException"/> class.
+        /// </summary>
+        public ServiceNotConfiguredException()
+            : base(MessagesId.ServiceNotConfiguredError)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ServiceNotConfiguredException"/> class.
+        /// </summary>
+        /// <param name="s">
+        /// A string specifying the reason for throwing this exception
+        /// </param>
+        public ServiceNotConfiguredException(string s)
+            : base(s)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ServiceNotConfiguredException"/> class.
+        /// </summary>
+        /// <param name="s">
+        /// error message specifying the reason for exception
+        /// </param>
+        /// <param name="innerException">
+        /// inner exception 
+        /// </param>
+        public ServiceNotConfiguredException(string s, System.Exception innerException)
+            : base(s, innerException)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ServiceNotConfiguredException"/> class.
+        /// </summary>
+        /// <param name="info">Serialization info</param>
+        /// <param name="context">Streaming context</param>
+        protected ServiceNotConfiguredException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+    }
+}
