@@ -91,12 +91,12 @@ namespace Intel.SBA.Common.Unsafe
     private static readonly int[] CharsGroupSizes = new int[] { 10, 26, 26, 28 };
 
     [Obsolete("This function is NOT secure and ONLY kept around for INSOL password hash backwards compatibility.")]
-    public static SecureString ComputeSHA256HashLegacy(SecureString input)
+    public static SecureString ComputeSHA256HashLegacy(this SecureString input)
     {
       return ComputeSHA256Hash(input, true);
     }
 
-    public static SecureString ComputeSHA256Hash(SecureString input)
+    public static SecureString ComputeSHA256Hash(this SecureString input)
     {
       return ComputeSHA256Hash(input, false);
     }
@@ -243,7 +243,7 @@ namespace Intel.SBA.Common.Unsafe
       return secStr;
     }
 
-    public static bool SecureStringEqual(SecureString s1, SecureString s2)
+    public static bool SecureStringEqual(this SecureString s1, SecureString s2)
     {
       if (s1 == null)
       {
