@@ -20,7 +20,7 @@ namespace Intel.SBA.ServiceManager.Common
         }
 
         protected static new string FileName = GlobalApplicationInfo.ApplicationDataPath +
-            LocalizedMessages.GetMessage(NonLocalizedMessagesId.ConfigFilesMailConfigData_28686);
+            LocalizedMessages.GetMessage(NonLocalizedMessagesId.MailProvidersData);
 
         public static MailProvidersData Load()
         {

@@ -13,12 +13,12 @@ namespace Intel.SBA.ServiceManager.Common
 		private XmlSerializableDictionary<int, SeverityLevel> _eventFilter;
 
 		/// <summary>
-		/// GlobalFilter is fixed at Low. The setter discards its value, so the assignment in the
+		/// GlobalFilter is fixed at None. The setter discards its value, so the assignment in the
 		/// constructor has no effect.
 		/// </summary>
 		public SeverityLevel GlobalFilter
 		{
-			get { return SeverityLevel.Low; }
+			get { return SeverityLevel.None; }
 			set { }
 		}
 
@@ -26,7 +26,7 @@ namespace Intel.SBA.ServiceManager.Common
 		{
 			_sourceFilter = new XmlSerializableDictionary<Guid, SeverityLevel>();
 			_eventFilter = new XmlSerializableDictionary<int, SeverityLevel>();
-			GlobalFilter = SeverityLevel.Low;
+			GlobalFilter = SeverityLevel.None;
 		}
 
 		/// <summary>
@@ -54,13 +54,13 @@ namespace Intel.SBA.ServiceManager.Common
 		}
 
 		/// <summary>
-		/// Low is returned for an application with no entry, matching the global threshold.
+		/// None is returned for an application with no entry, matching the global threshold.
 		/// </summary>
 		public SeverityLevel GetSourceFilter(Guid applicationId)
 		{
 			SeverityLevel blockingLevel;
 			if (!_sourceFilter.TryGetValue(applicationId, out blockingLevel))
-				return SeverityLevel.Low;
+				return SeverityLevel.None;
 			return blockingLevel;
 		}
 

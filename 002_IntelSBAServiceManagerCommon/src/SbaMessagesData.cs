@@ -13,7 +13,7 @@ namespace Intel.SBA.ServiceManager.Common
 	[XmlRoot("SbaMessagesData")]
 	public class SbaMessagesData : XmlFile<SbaMessagesData>
 	{
-		protected static string FileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.SbaMessagesDataFileName);
+		protected static string FileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.IntelSbaMessagesData);
 		private List<SbaMessage> _sbaMessages;
 
 		[XmlElement("SbaMessage")]

@@ -48,7 +48,7 @@ namespace Intel.SBA.ServiceManager.Common
                 if (value.Length > MaxFWUserPasswordLength)
                     throw new ArgumentOutOfRangeException("FwUserPassword",
                                                           LocalizedMessages.GetMessage(
-                                                              MessagesId.UtilsInvalidFWPasswordLength));
+                                                              MessagesId.FwUserPasswordTooLong));
                 _AMTUserPassword = value;
             }
         }
@@ -62,7 +62,7 @@ namespace Intel.SBA.ServiceManager.Common
                 if (value.Length > MaxServicePasswordLength)
                     throw new ArgumentOutOfRangeException("ServicePassword",
                                                           LocalizedMessages.GetMessage(
-                                                              MessagesId.UtilsInvalidSBAPasswordLength));
+                                                              MessagesId.ServicePasswordTooLong));
                 // The length limit is checked on the plain value before hashing.
                 _servicePasswordHash = value.ComputeSHA256Hash();
             }
@@ -78,7 +78,7 @@ namespace Intel.SBA.ServiceManager.Common
                 if (value.Length > MaxRemediationQuestionOrAnswerLength)
                     throw new ArgumentOutOfRangeException("RemediationQuestion",
                                                           LocalizedMessages.GetMessage(
-                                                              MessagesId.UtilsInvalidUserQuestionPasswordLength));
+                                                              MessagesId.RemediationQuestionTooLong));
                 _remediationQuestion = value;
             }
         }
@@ -122,7 +122,7 @@ namespace Intel.SBA.ServiceManager.Common
                 if (value.Length > MaxRemediationQuestionOrAnswerLength)
                     throw new ArgumentOutOfRangeException("RemediationAnswer",
                                                           LocalizedMessages.GetMessage(
-                                                              MessagesId.UtilsInvalidUserAnswerPasswordLength));
+                                                              MessagesId.RemediationAnswerAnswerTooLong));
                 _remediationAnswerHash = value.ComputeSHA256Hash();
             }
         }

@@ -149,9 +149,9 @@ namespace Intel.SBA.ServiceManager.Common
                 {
                     appSeverityLevel = SeverityLevel.Blocking;
                     if (minutes != UntilReboot) 
-                        msgId = MessagesId.BLOCKED_FOR_X_MINUTES;
+                        msgId = MessagesId.MessagePasswordLock;
                     else 
-                        msgId = MessagesId.BLOCKED_UNTIL_REBOOT;
+                        msgId = MessagesId.MessagePasswordLockReboot;
 
                     var msg = new SbaMessage
                                   {                                      
@@ -225,7 +225,7 @@ namespace Intel.SBA.ServiceManager.Common
                 {
                     _messages.AddMessageWithProductNameAsTitle(default(MessagesId),
                                                       default(MessagesId), SeverityLevel.None,
-                                                      SeverityLevel.Ok);
+                                                      SeverityLevel.Normal);
 
                     _isLocked = false;
                 }
@@ -247,7 +247,7 @@ namespace Intel.SBA.ServiceManager.Common
                 }
                 catch (SBASessionLockedException exception)
                 {                    
-                    if((int)exception.EventId == (int)MessagesId.BLOCKED_UNTIL_REBOOT 
+                    if((int)exception.EventId == (int)MessagesId.MessagePasswordLockReboot 
                         || (int)exception.EventId == 159)
                     CloseSession();
                 }

@@ -106,6 +106,11 @@ namespace Intel.SBA.ServiceManager.Common
         SecurityAnswerLock = unchecked((int) 0x8009000E),
         SecurityAnswerReboot = unchecked((int) 0x8009000F),
         AdminControlMode = unchecked((int) 0x80090010),
-        SuspendNotSupported = unchecked((int) 0x80090011)
+        SuspendNotSupported = unchecked((int) 0x80090011),
+        WmiServiceUnavailable = unchecked((int) 0x80090012),
+        WmiClassNotFound = unchecked((int) 0x80090013),
+        Wbemexception = unchecked((int) 0x80090014),
+        CommunicationLayerException = unchecked((int) 0x80090015),
+        TimoutException = unchecked((int) 0x80090016)
     }
 }

@@ -8,6 +8,7 @@ namespace Intel.SBA.ServiceManager.Common
         None,
         Normal,
         Warning,
-        Error
+        Error,
+        Blocking
     }
 }

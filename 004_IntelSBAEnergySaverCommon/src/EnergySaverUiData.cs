@@ -16,7 +16,7 @@ namespace Intel.SBA.EnergySaver.Common
         /// The path joins the application data folder with a file name looked up from non-localized
         /// messages, and is fixed once when the type loads.
         /// </summary>
-        protected static string FileName = Configuration.GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.EnergySaverUiConfigurationDataFilename);
+        protected static string FileName = Configuration.GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.IntelEnergySaverData);
 
         private List<EnergySaverDataItem> configurationItems;
         private int timeOfDayMinuteIncrements;

@@ -10,6 +10,7 @@ namespace Intel.SBA.Common.UI
     using Intel.SBA.Common.UI.Controls;
     using Intel.SBA.ServiceManager.Common;
     using Intel.SBA.Utils;
+    using SeverityLevel = Intel.SBA.ServiceManager.Common.SeverityLevel;
 
     /// <summary>
     /// The base class for our view model types.
@@ -78,7 +79,7 @@ namespace Intel.SBA.Common.UI
             var status = ApplicationStatus.Unknown;
             switch (severityLevel)
             {
-                case SeverityLevel.Info:
+                case SeverityLevel.Normal:
                     status = ApplicationStatus.Good;
                     break;
                 case SeverityLevel.Warning:

@@ -1,4 +1,4 @@
-using Intel.SBA.ServiceManager;
+using Intel.SBA.ServiceManager.Common;
 using System;
 using System.Runtime.Serialization;
 using System.Security.Permissions;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Intel.SBA.Utils;
-using Status = Intel.SBA.ServiceManager.Status;
+using Status = Intel.SBA.ServiceManager.Common.Status;
 
 namespace Intel.SBA.Utils
 {
@@ -9,7 +9,7 @@ namespace Intel.SBA.Utils
     {
         private static readonly Dictionary<Type, Status> Map = new Dictionary<Type, Status> {
                 {typeof (UnauthorizedAccessException), Status.Unauthorized},
-                {typeof (Intel.SBA.ServiceManager.Common.ServiceNotConfiguredException), Status.InvalidOperation},
+                {typeof (ServiceNotConfiguredException), Status.InvalidOperation},
                 {typeof (ArgumentOutOfRangeException), Status.InvalidParameter},
                 {typeof (ArgumentException), Status.InvalidParameter},
                 {typeof (ArgumentNullException), Status.InvalidParameter},
@@ -39,10 +39,10 @@ namespace Intel.SBA.Utils
                     {
                         case MessagesId.MessagePasswordLock:
                             //Unspecified password lock out.
-                            return (int)Status.PasswordLocked;
+                            return (int)Status.PasswordLock;
                         case MessagesId.MessagePasswordLockReboot:
                             //Time based password lock out.
-                            return (int)Status.PasswordLockedReboot;
+                            return (int)Status.PasswordLockReboot;
                     }
                 }
 
@@ -68,10 +68,10 @@ namespace Intel.SBA.Utils
                     {
                         case MessagesId.MessagePasswordLock:
                             //Unspecified password lock out.
-                            return (int)Status.PasswordLocked;
+                            return (int)Status.PasswordLock;
                         case MessagesId.MessagePasswordLockReboot:
                             //Time based password lock out.
-                            return (int)Status.PasswordLockedReboot;
+                            return (int)Status.PasswordLockReboot;
                     }
                 }
 
@@ -82,7 +82,7 @@ namespace Intel.SBA.Utils
         
         public static void ThrowOnError(this Status status)
         {
-            if (status == Status.Ok)
+            if (status == Status.NoError)
                 return;
             
             if(status == Status.AdminControlMode)

@@ -35,5 +35,7 @@ namespace Intel.SBA.Utils
 
         void Warning(Exception ex);
         void Warning(string message);
+
+        void SupportInfo(string message);
     }
 }

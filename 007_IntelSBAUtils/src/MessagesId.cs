@@ -307,5 +307,23 @@ namespace Intel.SBA.Utils
         /// New members go after this line so that existing values keep their numbers.
         /// </summary>
         MonitoredSwCorrupted,  
+
+        Info,
+        LoginFailed,
+        MsgCommunicationLayerException,
+        MsgTimeoutException,
+        Updating,
+        DefaultFolderGroupUsed,
+        WindowsUpdateConfigurationException,
+        ApplicationStatus,
+        PcHealthCheckupHealthyStatusString,
+        PcHealthCheckupIgnoredStatusString,
+        PcHealthCheckupNotHealthyStatusString,
+        PcHealthCheckupUpdatedStatusString,
+        ResultLimitReachedFor,
+        ServiceNotRegistered,
+        SomeSoftwaresNotFound,
+        TamperingDetected,
+        UnableToSendASequencToTheBehavior,
     }
 }

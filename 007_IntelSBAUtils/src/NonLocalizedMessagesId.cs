@@ -67,5 +67,12 @@ namespace Intel.SBA.Utils
         /// New members go after this line so that earlier values stay fixed.
         /// </summary>
         CommonUiSettingsDataXmlFile,
+
+        Cw,
+        Wx,
+        StrBusiness,
+        StrIt,
+        StrIntelSkuWhiteLabel,
+        TaskFolderPath,
     }
 }

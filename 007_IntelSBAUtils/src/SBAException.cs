@@ -53,6 +53,16 @@ namespace Intel.SBA.Utils
             _descriptionId = MessagesId.None;
         }
 
+        public SBAException(string message)
+            : base(message)
+        {
+        }
+
+        public SBAException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+
         protected SBAException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

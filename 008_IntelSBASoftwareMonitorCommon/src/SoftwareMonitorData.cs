@@ -120,7 +120,7 @@ namespace Intel.SBA.SoftwareMonitor.Common
 
         public Status SetMonitoredSoftwares(System.Security.SecureString servicePassword, IEnumerable<Software> softwaresToMonitor)
         {
-            var returnValue = Status.Success;
+            var returnValue = Status.NoError;
             try
             {
                 // The action may be run through SbaServiceController.ServiceRestarter. It assigns
@@ -204,7 +204,7 @@ namespace Intel.SBA.SoftwareMonitor.Common
             {
                 return Status.Wbemexception;
             }
-            return Status.Success;
+            return Status.NoError;
         }
 
         public IEnumerable<SoftwareData> GetIsvSwMonitorData()
@@ -234,7 +234,7 @@ namespace Intel.SBA.SoftwareMonitor.Common
 
         public Status SetTimeout(System.Security.SecureString servicePassword, int timeout)
         {
-            var returnValue = Status.Success;
+            var returnValue = Status.NoError;
             try
             {
                 Action action = () =>
@@ -287,7 +287,7 @@ namespace Intel.SBA.SoftwareMonitor.Common
             {
                 return Status.Wbemexception;
             }
-            return Status.Success;
+            return Status.NoError;
         }
     }
 

@@ -433,7 +433,7 @@ namespace Intel.SBA.Common
 
             if (_alertUserOnInvalidXmlSignaturePlease)
             {
-                var message = string.Format(LocalizedMessages.GetMessage(MessagesId.CouldNotLoadConfigFile), GlobalApplicationInfo.ProductName);
+                var message = string.Format(LocalizedMessages.GetMessage(MessagesId.XmlFileLoadError), GlobalApplicationInfo.ProductName);
                 SbaLogger.Instance.Error(string.Format("Failed to load the XML file \"{0}\". The settings and functionality that reference this file will not be available, or cause failures. Make sure that this XML file is not damaged and that the digital signature is valid", result.FullFileName));
                 MessageBox.Show(message, GlobalApplicationInfo.ProductName, MessageBoxButton.OK, MessageBoxImage.Warning);
                 _alertUserOnInvalidXmlSignaturePlease = false;

@@ -2,6 +2,7 @@ using System;
 using Intel.SBA.Common.Contracts;
 using Intel.SBA.ServiceManager.Common;
 using Intel.SBA.Utils;
+using SeverityLevel = Intel.SBA.ServiceManager.Common.SeverityLevel;
 
 namespace Intel.SBA.Common
 {

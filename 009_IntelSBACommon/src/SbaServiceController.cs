@@ -39,7 +39,7 @@ namespace Intel.SBA.Common
                     }
                     catch (Exception e)
                     {
-                        var srcName = LocalizedMessages.GetMessage(NonLocalizedMessagesId.ServiceErrorLogEvent);
+                        var srcName = LocalizedMessages.GetMessage(NonLocalizedMessagesId.ServiceEventLogName);
                         EventLog.WriteEntry(
                             srcName,
                             e.Message,
@@ -54,7 +54,7 @@ namespace Intel.SBA.Common
             }
             catch (Exception ego)
             {
-                var srcName = LocalizedMessages.GetMessage(NonLocalizedMessagesId.ServiceErrorLogEvent);
+                var srcName = LocalizedMessages.GetMessage(NonLocalizedMessagesId.ServiceEventLogName);
                 EventLog.WriteEntry(
                     srcName,
                     ego.Message,
@@ -94,7 +94,7 @@ namespace Intel.SBA.Common
                     }
                     catch (Exception e)
                     {
-                        var srcName = LocalizedMessages.GetMessage(NonLocalizedMessagesId.ServiceErrorLogEvent);
+                        var srcName = LocalizedMessages.GetMessage(NonLocalizedMessagesId.ServiceEventLogName);
                         EventLog.WriteEntry(
                             srcName,
                             e.Message,
@@ -108,7 +108,7 @@ namespace Intel.SBA.Common
             }
             catch (Exception ego)
             {
-                var srcName = LocalizedMessages.GetMessage(NonLocalizedMessagesId.ServiceErrorLogEvent);
+                var srcName = LocalizedMessages.GetMessage(NonLocalizedMessagesId.ServiceEventLogName);
                 EventLog.WriteEntry(
                     srcName,
                     ego.Message,

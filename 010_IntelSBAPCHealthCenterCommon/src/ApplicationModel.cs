@@ -16,7 +16,7 @@ namespace Intel.SBA.PCHealthCenter.Common
         {
             ApplicationName = GlobalApplicationInfo.PcHealthAppName;
             CommandLineIdentifier = "PCHealth";
-            ShortDescription = LocalizedMessages.GetMessage(MessagesId.PCHealthModuleDescription);
+            ShortDescription = LocalizedMessages.GetMessage(MessagesId.PCHealthDescription);
             Status = ApplicationStatus.Working;
         }
     }

@@ -189,7 +189,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 HealthCenterConfigurationItem stressTask;
                 //POSTR000010401840 - PC Health Center configured tasks are not in sync with Task Scheduler's task entries 
                 //remove the stress test variant that does not apply to this OS version
-                if (WindowsVersion.Version > Os.WindowsXp)
+                if (WindowsVersion.Version > Intel.SBA.Utils.Version.EarlierVersion)
                 {
                     // Only one of the two stress test variants applies to the running OS; the
                     // other is dropped so the UI matches what the scheduler holds.

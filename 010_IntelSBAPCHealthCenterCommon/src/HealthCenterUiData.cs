@@ -43,7 +43,7 @@ namespace Intel.SBA.PCHealthCenter.Common
 
         protected static string FileName
             = GlobalApplicationInfo.ApplicationDataPath
-                   + LocalizedMessages.GetMessage(NonLocalizedMessagesId.HealthCenterDefaultDataFileName);
+                   + LocalizedMessages.GetMessage(NonLocalizedMessagesId.IntelHealthCenterData);
 
         private static HealthCenterUiData _healthCenterData;
         //local object to lock
@@ -134,7 +134,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                             // get all NonIntel files
                             FileInfo[] files =
                                 directoryInfo.GetFiles(LocalizedMessages.GetMessage(
-                                    NonLocalizedMessagesId.HealthCenterNonIntelDataFilePattern) + "*.xml");
+                                    NonLocalizedMessagesId.HealthCenterData) + "*.xml");
 
                             // parse each file and add to global _healthCenterData
                             foreach (FileInfo file in files)
@@ -142,7 +142,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                                 // The default data file can match the search pattern, so it is
                                 // skipped here to avoid loading its tasks twice.
                                 if (file.Name != LocalizedMessages.GetMessage(
-                                    NonLocalizedMessagesId.HealthCenterDefaultDataFileName))
+                                    NonLocalizedMessagesId.IntelHealthCenterData))
                                 {
                                     // One bad file is logged and skipped, so the other files still
                                     // load.
@@ -189,7 +189,7 @@ namespace Intel.SBA.PCHealthCenter.Common
 
         protected static string OrderAndDefaultDataFileName
                    = GlobalApplicationInfo.ApplicationDataPath
-                   + LocalizedMessages.GetMessage(NonLocalizedMessagesId.HealthCenterOrderAndDefaultDataFileName);
+                   + LocalizedMessages.GetMessage(NonLocalizedMessagesId.HealthCenterOrderAndDefaultRecommendedData);
 
         private static HealthCenterOrderAndDefaultData _healthCeneterOrderAndDefaultData;
         private List<HealthCenterTaskPriorityAndIsRecommended> _taskPrioritiesAndIsRecommended;

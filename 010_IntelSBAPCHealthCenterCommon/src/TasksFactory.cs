@@ -31,7 +31,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 default:
                     // A TaskType with no case here, even a defined one, throws an
                     // ArgumentException. Its localized message names the application and the type.
-                    var errormessage = LocalizedMessages.GetMessage(MessagesId.InvalidTaskType);
+                    var errormessage = LocalizedMessages.GetMessage(MessagesId.InvalidHealthCenterTaskTypeFormattedMessage);
                     var message = String.Format(errormessage, GlobalApplicationInfo.PcHealthAppName, taskData.TaskType);
                     throw new ArgumentException(message);
             }

@@ -314,7 +314,7 @@ namespace Intel.SBA.PCHealthCenter.Common
             td.Settings.Hidden = true;
             td.Principal.RunLevel = TaskRunLevel;
             td.RegistrationInfo.Author = GlobalApplicationInfo.ProductName;
-            td.RegistrationInfo.Description = string.Format(LocalizedMessages.GetMessage(MessagesId.TaskDescription), GlobalApplicationInfo.ProductName);
+            td.RegistrationInfo.Description = string.Format(LocalizedMessages.GetMessage(MessagesId.HealthCenterTaskSchedulerTasksDescription), GlobalApplicationInfo.ProductName);
             if (PlatformFeatureManager.Instance.HasFeature(PlatformFeature.ConnectedStandby))
             {
                 configureForConnectedStandby(td);

@@ -155,8 +155,8 @@ namespace Intel.SBA.SoftwareMonitor.UI
                             //Check if there are to many selected software to be monitored
                             if (monitoredSoftware.Count > MaxSupportedSwToMonitor)
                             {
-                                MessageBoxView.Warn(LocalizedMessages.GetMessage(MessagesId.TooMatchSoftwareToMonitor));
-                                SbaLogger.Instance.SupportInfo(MessagesId.TooMatchSoftwareToMonitor);
+                                MessageBoxView.Warn(LocalizedMessages.GetMessage(MessagesId.SwMonitorAttempingToMonitorMoreThanMax));
+                                SbaLogger.Instance.SupportInfo(MessagesId.SwMonitorAttempingToMonitorMoreThanMax);
                                 return;
                             }
 
@@ -170,7 +170,7 @@ namespace Intel.SBA.SoftwareMonitor.UI
                             {
                                 Status status = Service.SetMonitoredSoftwares(password, monitoredSoftware);
 
-                                if (status != Status.StatusSucceeded)
+                                if (status != Status.NoError)
                                 {
                                     // Only these two status codes get their own message; any other
                                     // failure falls through to the generic send-failure message.

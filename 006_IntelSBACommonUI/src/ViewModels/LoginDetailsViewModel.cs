@@ -8,6 +8,7 @@ using Intel.SBA.Common.UI.Controls;
 using Intel.SBA.Common.UI.Properties;
 using Intel.SBA.ServiceManager.Common;
 using Intel.SBA.Utils;
+using ErrorStatus = Intel.SBA.ServiceManager.Common.Status;
 using MessageBox = System.Windows.MessageBox;
 using System.Windows;
 

@@ -12,6 +12,7 @@ using Intel.SBA.Common.UI.Properties;
 using Intel.SBA.Common.Unsafe;
 using Intel.SBA.Common.Configuration;
 using Intel.SBA.Utils;
+using ErrorStatus = Intel.SBA.ServiceManager.Common.Status;
 
 namespace Intel.SBA.Common.UI.ViewModels
 {

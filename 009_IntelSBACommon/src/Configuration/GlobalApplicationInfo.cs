@@ -205,7 +205,7 @@ namespace Intel.SBA.Common.Configuration
         /// </summary>
         public static void ResetData()
         {
-            _hybridSettingsData = HybridSettingsData.Reload(LocalizedMessages.GetMessage(MessagesId.PcHealthHybridName));
+            _hybridSettingsData = HybridSettingsData.Reload(LocalizedMessages.GetMessage(MessagesId.PcHealthApplicationName));
         }
         #endregion
 
@@ -214,14 +214,14 @@ namespace Intel.SBA.Common.Configuration
         {
             get
             {
-                string productName = LocalizedMessages.GetMessage(MessagesId.DefaultProductName);
+                string productName = LocalizedMessages.GetMessage(MessagesId.ProductName);
 
                 // When the settings file is corrupted, the default product name is kept and the
                 // file's name is ignored.
                 if (!_corrupted)
                 {
                     productName = UISettingsData == null || StringUtils.IsTrimmedStringNullOrEmpty(UISettingsData.ProductName)
-                                      ? LocalizedMessages.GetMessage(MessagesId.StrSbaProduct)
+                                      ? LocalizedMessages.GetMessage(MessagesId.ProductName)
                                       : UISettingsData.ProductName;
                 }
 
@@ -252,12 +252,12 @@ namespace Intel.SBA.Common.Configuration
                         }
                     }
                 }
-                string productName = LocalizedMessages.GetUnlocalizedMessage(MessagesId.DefaultProductName);
+                string productName = LocalizedMessages.GetUnlocalizedMessage(MessagesId.ProductName);
 
                 if (!_corrupted)
                 {
                     productName = _defaultUiSettingsData == null || StringUtils.IsTrimmedStringNullOrEmpty(_defaultUiSettingsData.ProductName)
-                                      ? LocalizedMessages.GetUnlocalizedMessage(MessagesId.StrSbaProduct)
+                                      ? LocalizedMessages.GetUnlocalizedMessage(MessagesId.ProductName)
                                       : _defaultUiSettingsData.ProductName;
                 }
 
@@ -306,7 +306,7 @@ namespace Intel.SBA.Common.Configuration
                     {
                         if (_hybridSettingsData == null)
                         {
-                            _hybridSettingsData = HybridSettingsData.LoadDefaultWelcomeWindowEmpty(LocalizedMessages.GetMessage(MessagesId.PcHealthHybridName));
+                            _hybridSettingsData = HybridSettingsData.LoadDefaultWelcomeWindowEmpty(LocalizedMessages.GetMessage(MessagesId.PcHealthApplicationName));
                         }
                     }
                 }
@@ -315,7 +315,7 @@ namespace Intel.SBA.Common.Configuration
                 // empty one.
                 if (_hybridSettingsData == null || string.IsNullOrEmpty(_hybridSettingsData.PcHealthHybridName))
                 {
-                    return LocalizedMessages.GetMessage(MessagesId.PcHealthHybridName);
+                    return LocalizedMessages.GetMessage(MessagesId.PcHealthApplicationName);
                 }
 
                 return _hybridSettingsData.PcHealthHybridName.Replace("(r)", "®").Replace("(R)", "®");

@@ -20,7 +20,7 @@ namespace Intel.SBA.Common.Configuration
         /// Base name of the file. Load adds ".{culture}.xml" to it.
         /// </summary>
         protected static string FileNamePrefix =
-            GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.SBAHybridSetting);
+            GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.HybridSettingsDataString);
 
         /// <summary>
         /// One cached instance shared by every caller. Load fills it only while it is null, and

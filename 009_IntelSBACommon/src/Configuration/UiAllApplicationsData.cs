@@ -15,7 +15,7 @@ namespace Intel.SBA.Common.Configuration
     [XmlRoot("UiApplicationsOrderData")]
     public class UiAllApplicationsData : XmlFile<UiAllApplicationsData>
     {
-        protected static string FileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsOrderDataXml);
+        protected static string FileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsOrderData);
 
         private List<ApplicationPriority> _applicationsPriority;
         private List<ApplicationModelBase> _allApplications;
@@ -97,11 +97,11 @@ namespace Intel.SBA.Common.Configuration
                         UiApplicationsData baseUiApplicationsData = null;
 
                         // load collection of applications from the signed certified xml file
-                        if (File.Exists(GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.ApplicationXml) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Cw) + "CW.xml"))
+                        if (File.Exists(GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Cw) + "CW.xml"))
                         {
                             // The file ending in "CW.xml" is tried first and is loaded only when
                             // it exists.
-                            baseUiApplicationsData = CertifiedXml.LoadOrConfirmUnsigned(() => UiApplicationsData.Load(GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.ApplicationXml) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Cw) + "CW.xml", XmlFileSecurity.Signed));
+                            baseUiApplicationsData = CertifiedXml.LoadOrConfirmUnsigned(() => UiApplicationsData.Load(GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Cw) + "CW.xml", XmlFileSecurity.Signed));
                         }
                         
                         // in case if there is no signed certified file or error occured during reading from the file,
@@ -113,7 +113,7 @@ namespace Intel.SBA.Common.Configuration
                             // Used when the first file was absent, did not load successfully, or
                             // listed no applications; whatever this load returns is kept even if
                             // it is empty.
-                            baseUiApplicationsData = CertifiedXml.LoadOrConfirmUnsigned(() => UiApplicationsData.Load(GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.ApplicationXml) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Cw) + ".xml", XmlFileSecurity.Signed));
+                            baseUiApplicationsData = CertifiedXml.LoadOrConfirmUnsigned(() => UiApplicationsData.Load(GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Cw) + ".xml", XmlFileSecurity.Signed));
                         }
                         
                         // If the load above returned null, this line throws; the catch below then
@@ -169,11 +169,11 @@ namespace Intel.SBA.Common.Configuration
                         // no files found
                         return _nonIntelApps;
                     }
-                    var files = dir.GetFiles(LocalizedMessages.GetMessage(NonLocalizedMessagesId.ApplicationXml) + "*.xml" ).ToList();
+                    var files = dir.GetFiles(LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + "*.xml" ).ToList();
                     // Every file that matches the prefix pattern is loaded except the two named
                     // ones built from the Wx message; the files built from the Cw message are not
                     // excluded here.
-                    foreach (var fileInfo in files.Where(fileInfo => fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.ApplicationXml) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + ".xml" && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.ApplicationXml) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + "CW.xml"))
+                    foreach (var fileInfo in files.Where(fileInfo => fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + ".xml" && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + "CW.xml"))
                     {
                         try
                         {
@@ -219,8 +219,8 @@ namespace Intel.SBA.Common.Configuration
                         // no files found
                         return _allNonIntelApps;
                     }
-                    var files = dir.GetFiles(LocalizedMessages.GetMessage(NonLocalizedMessagesId.ApplicationXml) + "*.xml" ).ToList();
-                    foreach (var fileInfo in files.Where(fileInfo => fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.ApplicationXml) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + ".xml" && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.ApplicationXml) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + "CW.xml"))
+                    var files = dir.GetFiles(LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + "*.xml" ).ToList();
+                    foreach (var fileInfo in files.Where(fileInfo => fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + ".xml" && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + "CW.xml"))
                     {
                         try
                         {

@@ -15,7 +15,7 @@ namespace Intel.SBA.Common.Configuration
     [XmlRoot("UiSettingsData")]
     public class UiSettingsData : XmlFile<UiSettingsData>
     {
-        protected static string FileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiSettingsXml);
+        protected static string FileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiSettingsDataXmlFile);
      
         /// <summary>
         /// Cache shared by the whole process; Load returns it until Reload clears it.

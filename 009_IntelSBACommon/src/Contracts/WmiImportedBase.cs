@@ -120,7 +120,7 @@ namespace Intel.SBA.Common.Contracts
 
                 return ex.ToIntCommunicationLayerStatus();
             }
-            return (int)CommunicationLayerStatus.Success;
+            return (int)Status.NoError;
         }
         /// <summary>
         /// Safe wrapper for WMI calls.

@@ -12,7 +12,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
         /// Double-checked lock so the file is loaded at most once per process.
         /// </summary>
         private static readonly object SynchRoot = new object();
-        protected static string FileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.IntelEPLSensorsConfigFileName);
+        protected static string FileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.IntelSoftwareMonitorData);
         private static SoftwareMonitorXmlData _softwareMonitorData = null;
 
 

@@ -41,12 +41,12 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                                 // Each file matching the configured prefix plus ".xml" is merged
                                 // into one list; a failing file is logged and the others still
                                 // load.
-                                FileInfo[] files = directory.GetFiles(LocalizedMessages.GetMessage(NonLocalizedMessagesId.NonIntelSensorsConfigfileName)+ "*.xml");
+                                FileInfo[] files = directory.GetFiles(LocalizedMessages.GetMessage(NonLocalizedMessagesId.SoftwareMonitorData)+ "*.xml");
                                 foreach (FileInfo sensorFilesInfo in files)
                                 {
                                     // The IntelEPL file is skipped here even if it matches the
                                     // search pattern, so its entries are not loaded twice.
-                                    if (sensorFilesInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.IntelEPLSensorsConfigFileName))
+                                    if (sensorFilesInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.IntelSoftwareMonitorData))
                                     {
                                         try
                                         {

@@ -72,7 +72,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                     // entirely.
                     if (sw.ExecutableName == "fhsvc")
                     {
-                        if (WindowsVersion.Version == Intel.SBA.Utils.Version.WinBlue)
+                        if (WindowsVersion.Version == Intel.SBA.Utils.Version.Windows8)
                         {
                             // Check for File History in WIn8.1
                             var fileHistory =
@@ -87,7 +87,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                             }
                         }
                     }
-                    else if (sw.ExecutableName == "WinDefend" && WindowsVersion.Version == Intel.SBA.Utils.Version.WinBlue)
+                    else if (sw.ExecutableName == "WinDefend" && WindowsVersion.Version == Intel.SBA.Utils.Version.Windows8)
                     {
                         // Windows Defender is not added in 8.1
                         var serviceState = SoftwareMonitorUtils.GetServiceState(sw.ExecutableName);

@@ -10,7 +10,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
     [XmlRoot("SoftwareMonitorOrderAndDefaultData")]
     public class SoftwareMonitorOrderAndDefaultData : XmlFile<SoftwareMonitorOrderAndDefaultData>
     {
-        protected static string OrderAndDefaultToMonitorFileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.SwMonitorConfigFileName);
+        protected static string OrderAndDefaultToMonitorFileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.SoftwareMonitorOrderAndDefaultToMonitorData);
         private static SoftwareMonitorOrderAndDefaultData _softwareMonitorOrderAndDefaultData = null;
         private List<SoftwarePriorityAndDefaultToMonitor> _softwarePriorityAndDefaultToMonitor;
 
