@@ -23,7 +23,7 @@ namespace Intel.SBA.ServiceManager.Common
 		{
 			// Loads the file with restricted security. Going by the method name, the data is reset
 			// when the file cannot be read.
-			return LoadOrClear(FileName, XmlFileSecurity.Restricted, logger);
+			return LoadOrClear(FileName, XmlFileSecurity.DpApi, logger);
 		}
 
 		public SbaMessagesData()

@@ -62,7 +62,7 @@ namespace Intel.SBA.Common.UI
         {
             // Returns Unknown when no entry matches the id. With duplicate ids, the first match
             // decides. Each call queries a new ServiceManager.
-            var severity = ApplicationStatus.Unknown;
+            var severity = ApplicationStatus.DefaultNotSet;
             var serviceManager = new ServiceManager();
             var appsState = serviceManager.ApplicationsState();
             var appState = appsState.FirstOrDefault(app => app.ApplicationId == ApplicationGuid);
@@ -76,17 +76,17 @@ namespace Intel.SBA.Common.UI
         /// </summary>
         protected ApplicationStatus SeverityToStatusConverter(SeverityLevel severityLevel)
         {
-            var status = ApplicationStatus.Unknown;
+            var status = ApplicationStatus.DefaultNotSet;
             switch (severityLevel)
             {
                 case SeverityLevel.Normal:
-                    status = ApplicationStatus.Good;
+                    status = ApplicationStatus.Success;
                     break;
                 case SeverityLevel.Warning:
-                    status = ApplicationStatus.Attention;
+                    status = ApplicationStatus.ErrorNonCritical;
                     break;
                 default:
-                    status = ApplicationStatus.Unknown;
+                    status = ApplicationStatus.DefaultNotSet;
                     break;
             }
 
@@ -95,7 +95,7 @@ namespace Intel.SBA.Common.UI
 
         protected ApplicationStatus GetApplicationStatus(Guid guid)
         {
-            var status = ApplicationStatus.Unknown;
+            var status = ApplicationStatus.DefaultNotSet;
             var serviceManager = new ServiceManager();
             var applicationsState = serviceManager.ApplicationsState();
             // Scans every entry, so with duplicate ids the last match decides, unlike

@@ -38,6 +38,7 @@ namespace Intel.SBA.Common
         LocalizedVersionNotOK,
         NotCodeSigning,
         CertExpired,
-        Partial
+        Partial,
+        Unsigned
     }
 }

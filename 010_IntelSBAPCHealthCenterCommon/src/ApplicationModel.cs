@@ -17,7 +17,7 @@ namespace Intel.SBA.PCHealthCenter.Common
             ApplicationName = GlobalApplicationInfo.PcHealthAppName;
             CommandLineIdentifier = "PCHealth";
             ShortDescription = LocalizedMessages.GetMessage(MessagesId.PCHealthDescription);
-            Status = ApplicationStatus.Working;
+            Status = ApplicationStatus.Success;
         }
     }
 }

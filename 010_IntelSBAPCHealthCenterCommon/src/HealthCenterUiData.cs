@@ -76,7 +76,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                             // then returned, and the next call tries again.
                             _healthCenterData = CertifiedXml.LoadOrConfirmUnsigned(
                                 () => Load(FileName,
-                                            XmlFileSecurity.SecuredFile,
+                                            XmlFileSecurity.Signed,
                                             !LoadDefault));
                         }
                         catch (Exception ex)
@@ -151,7 +151,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                                         FileInfo info = file;
                                         var healthCenterData = CertifiedXml.LoadOrConfirmUnsigned(
                                             () => Load(info.FullName,
-                                                        XmlFileSecurity.SecuredFile,
+                                                        XmlFileSecurity.Signed,
                                                         !LoadDefault));
                                         List<HealthCenterConfigurationItem> hcTasks =
                                             healthCenterData.HealthCenterTasks;
@@ -217,7 +217,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 {
                     // loaded without security; empty data is used if the file cannot be read
                     _healthCeneterOrderAndDefaultData = Load(OrderAndDefaultDataFileName,
-                                                             XmlFileSecurity.NoSecurity);
+                                                             XmlFileSecurity.None);
                 }
                 catch
                 {

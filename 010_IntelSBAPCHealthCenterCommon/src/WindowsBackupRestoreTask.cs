@@ -137,7 +137,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 }
 
                 int statusCode = -1;
-                retVal = reg.ReadInt("LastResultCode", ref statusCode);
+                retVal = reg.ReadInt("LastResultCode", out statusCode);
 
                 if (retVal != 0)
                 {

@@ -20,7 +20,7 @@ namespace Intel.SBA.SoftwareMonitor.UI
 
             ShortDescription = Resources.swiNFOtEXT;
 
-            Status = ApplicationStatus.Active;
+            Status = ApplicationStatus.Success;
         }
     }
 }

@@ -113,16 +113,16 @@ namespace Intel.SBA.Common.UI.ViewModels
             var result = @"/View/Images/default_small.png";
             switch (applicationStatus)
             {
-                case ApplicationStatus.Critical:
+                case ApplicationStatus.ErrorCritical:
                     result = @"/View/Images/icon_status_critical_warninig.png";
                     break;
-                case ApplicationStatus.Error:
+                case ApplicationStatus.ErrorNonCritical:
                     result = @"/View/Images/non_critical_small.png";
                     break;
                 case ApplicationStatus.OutOfSchedule:
                     result = @"/View/Images/icon_status_out_of_schedule.png";
                     break;
-                case ApplicationStatus.Successful:
+                case ApplicationStatus.Success:
                     result = @"/View/Images/icon_status_successful.png";
                     break;
             }

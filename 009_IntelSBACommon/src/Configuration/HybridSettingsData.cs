@@ -69,11 +69,11 @@ namespace Intel.SBA.Common.Configuration
                     {
                         localizedpath = "en-US";
                     }
-                    // The file must be signed. Any status other than Loaded or NewFileCreated is
+                    // The file must be signed. Any status other than OK or NewFileCreated is
                     // treated as a failure below.
                     _hybridSettingsData = Load(FileNamePrefix + "." + localizedpath + ".xml", XmlFileSecurity.Signed);
 
-                    if (_hybridSettingsData.FileLoadStatus != ConfigurationFileLoadStatus.Loaded && _hybridSettingsData.FileLoadStatus != ConfigurationFileLoadStatus.NewFileCreated)
+                    if (_hybridSettingsData.FileLoadStatus != ConfigurationFileLoadStatus.OK && _hybridSettingsData.FileLoadStatus != ConfigurationFileLoadStatus.NewFileCreated)
                     {
                         throw new Exception("Invalid XML file.");
                     }

@@ -107,7 +107,7 @@ namespace Intel.SBA.Common.Configuration
                         // in case if there is no signed certified file or error occured during reading from the file,
                         // or there were no applications found in the file,
                         // reading will commense from the signed file.
-                        if (baseUiApplicationsData == null || baseUiApplicationsData.FileLoadStatus != ConfigurationFileLoadStatus.FileLoadSuccessful || baseUiApplicationsData.Applications == null
+                        if (baseUiApplicationsData == null || baseUiApplicationsData.FileLoadStatus != ConfigurationFileLoadStatus.OK || baseUiApplicationsData.Applications == null
                             || baseUiApplicationsData.Applications.Count == 0)
                         {
                             // Used when the first file was absent, did not load successfully, or

@@ -31,7 +31,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                 {
                     // The order and defaults file is read unsigned; any failure yields an empty
                     // instance that is cached like a real one.
-                    _softwareMonitorOrderAndDefaultData = Load(OrderAndDefaultToMonitorFileName, XmlFileSecurity.Unsecured);
+                    _softwareMonitorOrderAndDefaultData = Load(OrderAndDefaultToMonitorFileName, XmlFileSecurity.None);
                 }
                 catch
                 {
