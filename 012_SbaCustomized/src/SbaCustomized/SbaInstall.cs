@@ -568,9 +568,9 @@ namespace SbaCustomized
             return;
          }
 
-         // TrustCheck is awaited synchronously through Result. Anything but Passed aborts the
+         // TrustCheck is awaited synchronously through Result. Anything but Success aborts the
          // whole install via SecurityException.
-         if (SignatureValidationManager.TrustCheck(Application.StartupPath + System.IO.Path.DirectorySeparatorChar + "install.cab").Result != SignatureValidationStatus.Passed)
+         if (SignatureValidationManager.TrustCheck(Application.StartupPath + System.IO.Path.DirectorySeparatorChar + "install.cab").Result != SignatureValidationResultType.Success)
          {
             throw new SecurityException("Install.cab failed signature check");   // Throw a security exception if the file failed authenticode signature
          }

@@ -150,4 +150,91 @@ namespace Intel.Cyrator.SignatureValidation
             }
         }
     };
+
+    public enum SignatureValidationResultType
+    {
+        Success,
+        Fail
+    }
+
+    /// <summary>
+    /// Field order and widths mirror the native structure, as in AuthenticDlls (part 005).
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    struct WINTRUST_DATA
+    {
+        private const uint WTD_UI_NONE = 2;
+        private const uint WTD_REVOKE_NONE = 0;
+        private const uint WTD_CHOICE_FILE = 1;
+        private const uint WTD_STATEACTION_IGNORE = 0;
+
+        public uint cbStruct;
+        public IntPtr pPolicyCallbackData;
+        public IntPtr pSIPClientData;
+        public uint dwUIChoice;
+        public uint fdwRevocationChecks;
+        public uint dwUnionChoice;
+        public IntPtr pFile;
+        public uint dwStateAction;
+        public IntPtr hWVTStateData;
+        public IntPtr pwszURLReference;
+        public uint dwProvFlags;
+        public uint dwUIContext;
+
+        /// <summary>
+        /// Verifies one file with no UI and no revocation check. The file info is copied into
+        /// unmanaged memory that pFile points to.
+        /// </summary>
+        public WINTRUST_DATA(WINTRUST_FILE_INFO fileInfo)
+        {
+            cbStruct = (uint)Marshal.SizeOf(typeof(WINTRUST_DATA));
+            pPolicyCallbackData = IntPtr.Zero;
+            pSIPClientData = IntPtr.Zero;
+            dwUIChoice = WTD_UI_NONE;
+            fdwRevocationChecks = WTD_REVOKE_NONE;
+            dwUnionChoice = WTD_CHOICE_FILE;
+            pFile = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WINTRUST_FILE_INFO)));
+            Marshal.StructureToPtr(fileInfo, pFile, false);
+            dwStateAction = WTD_STATEACTION_IGNORE;
+            hWVTStateData = IntPtr.Zero;
+            pwszURLReference = IntPtr.Zero;
+            dwProvFlags = 0;
+            dwUIContext = 0;
+        }
+    }
+
+    public enum AllocationMethod
+    {
+        HGlobal
+    }
+
+    /// <summary>
+    /// Owns a block of unmanaged memory and frees it, by the method it was allocated with, on
+    /// Dispose.
+    /// </summary>
+    public sealed class UnmanagedPtr : IDisposable
+    {
+        private IntPtr _ptr;
+        private readonly AllocationMethod _method;
+
+        public UnmanagedPtr(IntPtr ptr, AllocationMethod method)
+        {
+            _ptr = ptr;
+            _method = method;
+        }
+
+        public static IntPtr ToIntPtr(UnmanagedPtr ptr)
+        {
+            return ptr._ptr;
+        }
+
+        public void Dispose()
+        {
+            if (_ptr != IntPtr.Zero && _method == AllocationMethod.HGlobal)
+            {
+                Marshal.FreeHGlobal(_ptr);
+            }
+            _ptr = IntPtr.Zero;
+        }
+    }
 }
