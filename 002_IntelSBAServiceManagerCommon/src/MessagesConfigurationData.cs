@@ -8,10 +8,6 @@ namespace Intel.SBA.ServiceManager.Common
 	[PartCreationPolicy(CreationPolicy.Shared)]
 	public class MessagesConfigurationData
 	{
-		/// <summary>
-		/// The field has no setter; XmlSerializer fills it by adding to the instance created in the
-		/// constructor.
-		/// </summary>
 		private XmlSerializableDictionary<string, SeverityLevel> _applicationsState;
 
 		[XmlElement("EmailNotificationFilter")]
@@ -23,11 +19,11 @@ namespace Intel.SBA.ServiceManager.Common
 		[XmlElement("ApplicationsState")]
 		public XmlSerializableDictionary<string, SeverityLevel> ApplicationsState {
 			get { return _applicationsState; }
+			set { _applicationsState = value; }
 		}
 
 		/// <summary>
-		/// The constructor must create both filters and the dictionary, because the
-		/// ApplicationsState property is get-only.
+		/// The constructor creates both filters and the dictionary, so a new object starts empty.
 		/// </summary>
 		public MessagesConfigurationData()
 		{

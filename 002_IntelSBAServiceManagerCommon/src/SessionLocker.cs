@@ -38,7 +38,7 @@ namespace Intel.SBA.ServiceManager.Common
         private readonly MessagesId _msgLocked;
         private readonly MessagesId _msgLockedReboot;
         private readonly IMessages _messages;
-        private static bool _isLocked = false;
+        private bool _isLocked = false;
 
         public SessionLocker(SessionLockerData sessionData, Action saveDataDel, MessagesId msgLocked, MessagesId msgLockedReboot, IMessages messages)
         {
