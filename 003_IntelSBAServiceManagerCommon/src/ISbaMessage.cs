@@ -30,7 +30,11 @@ namespace Intel.SBA.ServiceManager.Common
         Successful,
         Disabled,
         Corrupted,
-        Ignored
+        Ignored,
+        Unavailable,
+        Waiting,
+        NotDetected,
+        IgnorePermenantly
     }
 
     /// <summary>
@@ -42,7 +46,8 @@ namespace Intel.SBA.ServiceManager.Common
         Daily,
         Weekly,
         Monthly,
-        LastDayOfTheMonth
+        LastDayOfTheMonth,
+        UponBoot
     }
 
     public enum TaskType
@@ -52,7 +57,11 @@ namespace Intel.SBA.ServiceManager.Common
         DiskDefrag,
         WindowsBackupAndRestore,
         ServiceTools,
-        WindowsMaintenance
+        WindowsMaintenance,
+        CpuMemoryStressTest,
+        MemoryCpuStressTest,
+        NonIntel,
+        Task
     }
 
     /// <summary>
@@ -73,7 +82,8 @@ namespace Intel.SBA.ServiceManager.Common
         Running,
         Failed,
         Ignored,
-        FailedAndMisconfigured
+        FailedAndMisconfigured,
+        Unsupported
     }
 
     public enum SoftwareType

@@ -6,6 +6,7 @@ using Intel.SBA.Common;
 using Intel.SBA.EnergySaver.Common.WMI;
 using Intel.SBA.ServiceManager.Common;
 using Intel.SBA.Utils;
+using Configuration = Intel.SBA.Common.Configuration;
 
 namespace Intel.SBA.EnergySaver.Common
 {

@@ -34,6 +34,21 @@ namespace Intel.SBA.IsvSdk.Common
                    &&((this.RootThumbprintRetrievedFailed)
                      ||(fileCertInfo.RootThumbprint == this.RootThumbprint));
         }
+
+        /// <summary>
+        /// IsSignaturePartiallyEqual, and on a match the stored info takes this side's root
+        /// thumbprint when this side could read it.
+        /// </summary>
+        public bool IsSignaturePartiallyEqualAndUpdate(FileCertInfo fileCertInfo)
+        {
+            bool equal = IsSignaturePartiallyEqual(fileCertInfo);
+            if (equal && !this.RootThumbprintRetrievedFailed)
+            {
+                fileCertInfo.RootThumbprint = this.RootThumbprint;
+                fileCertInfo.RootThumbprintRetrievedFailed = false;
+            }
+            return equal;
+        }
         
     }
 }

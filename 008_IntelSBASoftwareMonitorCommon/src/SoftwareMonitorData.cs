@@ -12,6 +12,7 @@ using System.Linq;
 using Intel.SBA.Common;
 using Intel.SBA.Common.Configuration;
 using Intel.SBA.Security.Authenticode;
+using Intel.SBA.IsvSdk.Common;
 
 namespace Intel.SBA.SoftwareMonitor.Common
 {
@@ -70,7 +71,7 @@ namespace Intel.SBA.SoftwareMonitor.Common
     {
         public IEnumerable<Software> Items { get; set; }
         public bool ConfiguredAlerts { get; set; }
-        public AlertFrequency AlertInterval { get; set; }
+        public SendMailFrequency AlertInterval { get; set; }
         public bool IsConfigured { get; set; }
     }
 
@@ -361,7 +362,7 @@ namespace Intel.SBA.SoftwareMonitor.Common
                 }
             }
             else  // the process has no threads.
-                return SoftwareState.ServiceNotExist;
+                return SoftwareState.NotExist;
         }
 
         private static SoftwareState AnalyzeWaitThreadsState(Process process)
@@ -416,17 +417,17 @@ namespace Intel.SBA.SoftwareMonitor.Common
             switch (serviceStatus)
             {
                 case ServiceControllerStatus.Stopped:
-                    return SoftwareState.ServiceStopped;
+                    return SoftwareState.Stopped;
                 case ServiceControllerStatus.StartPending:
-                    return SoftwareState.ServicePendingStart;
+                    return SoftwareState.StartPending;
                 case ServiceControllerStatus.StopPending:
-                    return SoftwareState.ServicePendingStop;
+                    return SoftwareState.StopPending;
                 case ServiceControllerStatus.Running:
                     return SoftwareState.Running;
                 case ServiceControllerStatus.ContinuePending:
-                    return SoftwareState.ServicePendingContinue;
+                    return SoftwareState.ContinuePending;
                 case ServiceControllerStatus.PausePending:
-                    return SoftwareState.ServicePendingPause;
+                    return SoftwareState.PausePending;
                 case ServiceControllerStatus.Paused:
                     return SoftwareState.Paused;
                 default:

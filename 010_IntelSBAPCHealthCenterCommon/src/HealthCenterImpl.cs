@@ -37,7 +37,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 }
             }
 
-            return TaskStatus.Unknown;
+            return TaskStatus.None;
         }
         
         public IEnumerable<HealthCenterConfigurationItem> Tasks()
@@ -86,12 +86,12 @@ namespace Intel.SBA.PCHealthCenter.Common
             // service. A selected task keeps its interval, while an unselected one sends 0.
             Action restore = () =>
             {
-                HealthCenter.ScheduleTask((int) task.DayOfWeek, task.ExecutionCommandPath,
+                ((Status)HealthCenter.ScheduleTask((int) task.DayOfWeek, task.ExecutionCommandPath,
 		                                  task.ExecutionCommandArguments,
 		                                  task.Guid.ToString(), task.Name,
 		                                  SecurityUtils.ToCharArray(servicePassword),
                                           task.IsSelected.GetValueOrDefault() ? (int)task.RunInterval : 0,
-		                                  (int) task.TaskType, task.TimeOfDay.Hours).ThrowOnError();
+		                                  (int) task.TaskType, task.TimeOfDay.Hours)).ThrowOnError();
             };
 
             SbaServiceController.ServiceRestarter(restore);

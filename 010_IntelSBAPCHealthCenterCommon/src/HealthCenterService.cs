@@ -152,7 +152,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 var healthCenterImpl = new HealthCenterImpl();
 
                 //get the Windows Update task which will have the TimeOfDay and DayOfWeek values  
-                HealthCenterConfigurationItem windowsUpdateTask = healthCenterImpl.Tasks().ToList().Find(task => task.TaskType.Equals(TaskType.WindowsUpdateTask));
+                HealthCenterConfigurationItem windowsUpdateTask = healthCenterImpl.Tasks().ToList().Find(task => task.TaskType.Equals(TaskType.WindowsUpdate));
 
                 // collect the configured tasks, or only the Windows Update task for defaults
                 List<HealthCenterConfigurationItem> configuredTasks;
@@ -370,7 +370,7 @@ namespace Intel.SBA.PCHealthCenter.Common
 
             // filter out the non-scheduled, already set as expected
             List<HealthCenterConfigurationItem> currentManualAndUnknownTasks = currentTasks.Where(item => item.Status != TaskStatus.NotConfigured
-                                                                                                    && item.Status != TaskStatus.Unknown).ToList();
+                                                                                                    && item.Status != TaskStatus.None).ToList();
 
             // exclude configurations that match the current scheduled tasks
             IEnumerable<HealthCenterConfigurationItem> configuredTasks = configuration.Items.Except(currentManualAndUnknownTasks,

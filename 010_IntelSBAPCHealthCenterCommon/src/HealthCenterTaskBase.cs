@@ -76,7 +76,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 {
                     if (TaskData != null && TaskData.FileCertInfoObject != null && TaskData.FileCertInfoObject.IsCompromised)
                     {
-                        return TaskStatus.Compromised;
+                        return TaskStatus.Corrupted;
                     }
                     if (!Enabled)
                     {
@@ -88,17 +88,17 @@ namespace Intel.SBA.PCHealthCenter.Common
                     }
                     if (!IsConfigurationConsistent && TaskData != null && !TaskData.IgnoreMisconfiguration)
                     {
-                        return TaskFailed ? TaskStatus.ChangedSchedule : TaskStatus.NotConfigured;
+                        return TaskFailed ? TaskStatus.MisConfigured : TaskStatus.NotConfigured;
                     }
                     if (IsConfigured)
                     {
-                        return TaskStatus.Active;
+                        return TaskStatus.Configured;
                     }
                     if (IsMissedSchedule)
                     {
-                        return TaskFailed ? TaskStatus.Failed : TaskStatus.NotStarted;
+                        return TaskFailed ? TaskStatus.Failed : TaskStatus.Missed;
                     }
-                    return TaskStatus.Succeeded;
+                    return TaskStatus.Successful;
                 }
                 catch (Exception ex)
                 {
@@ -217,7 +217,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 case TaskFrequency.Weekly:
                     return 7;
                 case TaskFrequency.Monthly:
-                case TaskFrequency.LastDayOfMonth:
+                case TaskFrequency.LastDayOfTheMonth:
                     return 63;
                 default:
                     throw new ArgumentOutOfRangeException("TaskFrequency");

@@ -6,6 +6,7 @@ using System.Reflection;
 using Intel.SBA.ServiceManager.Common;
 using Intel.SBA.Utils;
 using Intel.SBA.Security.Authenticode;
+using Intel.SBA.IsvSdk.Common;
 
 namespace Intel.SBA.PCHealthCenter.Common
 {

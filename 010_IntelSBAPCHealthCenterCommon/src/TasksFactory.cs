@@ -16,17 +16,17 @@ namespace Intel.SBA.PCHealthCenter.Common
         {
             switch (taskData.TaskType)
             {
-                case TaskType.Windows_Update:
+                case TaskType.WindowsUpdate:
                     return new WindowsUpdateTask(taskData, logger);
-                case TaskType.Manual_Maintenance:
+                case TaskType.WindowsMaintenance:
                     return new WindowsMaintenaceTask(taskData, logger);
-                case TaskType.Created_task:
+                case TaskType.WindowsTaskScheduler:
                     return new WindowsTaskSchedulerTask(taskData, logger);
-                case TaskType.Service_Tools:
+                case TaskType.ServiceTools:
                     return new ServiceToolsTask(taskData, logger);
-                case TaskType.D_Disk_Defrag:
+                case TaskType.DiskDefrag:
                     return new DiskDefragTask(taskData, logger);
-                case TaskType.Setup_and_Data_Protection:
+                case TaskType.WindowsBackupAndRestore:
                     return new WindowsBackupRestoreTask(taskData, logger);
                 default:
                     // A TaskType with no case here, even a defined one, throws an

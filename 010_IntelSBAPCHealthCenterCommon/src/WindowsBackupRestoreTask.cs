@@ -110,7 +110,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                         int statusCode = RegistryStatus;
                         if (statusCode != 0)
                         {
-                            state = this.TaskFailed ? TaskStatus.Alert : TaskStatus.Incomplete;
+                            state = this.TaskFailed ? TaskStatus.Failed : TaskStatus.Incomplete;
                         }
                     }
                     catch (Exception e)

@@ -81,7 +81,7 @@ namespace Intel.SBA.PCHealthCenter.Common
             var definition = registeredTask.Definition;
 
             // Off only disables the task. Its triggers and battery settings are left as they were.
-            if (this.TaskData.TaskFrequency == TaskFrequency.Off)
+            if (this.TaskData.TaskFrequency == TaskFrequency.None)
             {
                 definition.Settings.Enabled = false;
             }
@@ -105,12 +105,12 @@ namespace Intel.SBA.PCHealthCenter.Common
                 // RegisterTaskDefinition, so the registered task stays unchanged.
                 switch (TaskFrequency)
                 {
-                    case TaskFrequency.D_Daily:
+                    case TaskFrequency.Daily:
                         var dailyTrigger = definition.Triggers.Create(TaskScheduler._TASK_TRIGGER_TYPE2.TASK_TRIGGER_DAILY) as TaskScheduler.IDailyTrigger;
                         dailyTrigger.StartBoundary = startBoundary;
                         dailyTrigger.DaysInterval = 1;
                         break;
-                    case TaskFrequency.W_Weekly:
+                    case TaskFrequency.Weekly:
                         var weeklyTrigger = definition.Triggers.Create(TaskScheduler._TASK_TRIGGER_TYPE2.TASK_TRIGGER_WEEKLY) as TaskScheduler.IWeeklyTrigger;
                         weeklyTrigger.StartBoundary = startBoundary;
                         weeklyTrigger.WeeksInterval = 1;

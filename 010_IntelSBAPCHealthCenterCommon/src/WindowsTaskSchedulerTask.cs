@@ -1,4 +1,5 @@
 using Intel.SBA.Security.Authenticode;
+using Intel.SBA.IsvSdk.Common;
 
 namespace Intel.SBA.PCHealthCenter.Common
 {
@@ -84,7 +85,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                                 {
                                     IMonthlyTrigger monthly = trigger as IMonthlyTrigger;
                                     if (monthly.RunOnLastDayOfMonth)
-                                        retVal.ScheduledInterval = TaskFrequency.LastDayOfMonth;
+                                        retVal.ScheduledInterval = TaskFrequency.LastDayOfTheMonth;
                                     else
                                     {
                                         retVal.ScheduledDayOfMonth = DayOfMonth(monthly);
@@ -232,9 +233,9 @@ namespace Intel.SBA.PCHealthCenter.Common
                                 isConfigurationConsistent &= (ScheduledTaskData.ScheduledInterval == TaskFrequency.Monthly);
                                 isConfigurationConsistent &= (ScheduledTaskData.ScheduledDayOfMonth == TaskData.DayOfMonth);
                                 break;
-                            case TaskFrequency.LastDayOfMonth:
+                            case TaskFrequency.LastDayOfTheMonth:
                                 isConfigurationConsistent &= !IsSelected;
-                                isConfigurationConsistent &= (ScheduledTaskData.ScheduledInterval == TaskFrequency.LastDayOfMonth);
+                                isConfigurationConsistent &= (ScheduledTaskData.ScheduledInterval == TaskFrequency.LastDayOfTheMonth);
                                 break;
                             default:
                                 isConfigurationConsistent = false;
@@ -398,11 +399,11 @@ namespace Intel.SBA.PCHealthCenter.Common
                     // The base state cannot see the scheduler's result code. A Succeeded state is
                     // downgraded when the last real run returned nonzero, to Failed or NotStarted
                     // depending on the alert period.
-                    if (status == TaskStatus.Succeeded &&
+                    if (status == TaskStatus.Successful &&
                         Task.LastTaskResult != 0 &&
                         LastTimeTaskRun != DateTime.MinValue)
                     {
-                        return TaskFailed ? TaskStatus.Failed : TaskStatus.NotStarted;
+                        return TaskFailed ? TaskStatus.Failed : TaskStatus.Missed;
                     }
 
                     return status;
@@ -621,7 +622,7 @@ namespace Intel.SBA.PCHealthCenter.Common
 
         public override void SaveTaskSignDetails()
         {
-            TaskData.FileCertInfoObject = Authenticode.GetFileSignature(ActionPath);
+            TaskData.FileCertInfoObject = AuthenticDlls.GetFileSignature(ActionPath);
         }
 
         /// <summary>
@@ -643,7 +644,7 @@ namespace Intel.SBA.PCHealthCenter.Common
 
                 if (TaskData.FileCertInfoObject.IsSign)
                 {
-                    var sigResults = Authenticode.GetFileSignature(ActionPath);
+                    var sigResults = AuthenticDlls.GetFileSignature(ActionPath);
                     bool isCompromised = !sigResults.IsSignaturePartiallyEqualAndUpdate(TaskData.FileCertInfoObject);
                     
                     if (isCompromised)

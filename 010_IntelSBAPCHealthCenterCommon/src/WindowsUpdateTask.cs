@@ -135,12 +135,12 @@ namespace Intel.SBA.PCHealthCenter.Common
                     
                     isConsistent &= _automaticUpdates.Settings.NotificationLevel == WUApiLib.AutomaticUpdatesNotificationLevel.aunlScheduledInstallation;
                     
-                    if (TaskFrequency == TaskFrequency.D_Daily)
+                    if (TaskFrequency == TaskFrequency.Daily)
                     {
                         isConsistent &= _automaticUpdates.Settings.ScheduledInstallationDay == WUApiLib.AutomaticUpdatesScheduledInstallationDay.ausidEveryDay;
                     }
 
-                    if (TaskFrequency == TaskFrequency.W_Weekly)
+                    if (TaskFrequency == TaskFrequency.Weekly)
                     {
                         // Weekly Monday (1) requires a scheduled day of 2.
                         isConsistent &= (int)_automaticUpdates.Settings.ScheduledInstallationDay - 1 == (int)DayOfWeek;
@@ -178,13 +178,13 @@ namespace Intel.SBA.PCHealthCenter.Common
             _automaticUpdates.Settings.NotificationLevel = WUApiLib.AutomaticUpdatesNotificationLevel.aunlScheduledInstallation;
             switch (TaskFrequency)
             {
-                case TaskFrequency.Off:
+                case TaskFrequency.None:
                     _automaticUpdates.Settings.NotificationLevel = WUApiLib.AutomaticUpdatesNotificationLevel.aunlDisabled;
                     break;
-                case TaskFrequency.D_Daily:
+                case TaskFrequency.Daily:
                     _automaticUpdates.Settings.ScheduledInstallationDay = WUApiLib.AutomaticUpdatesScheduledInstallationDay.ausidEveryDay;
                     break;
-                case TaskFrequency.W_Weekly:                    
+                case TaskFrequency.Weekly:                    
                     // Maps DayOfWeek 0 to 6 onto Windows Update days 1 to 7, so Sunday becomes 1.
                     _automaticUpdates.Settings.ScheduledInstallationDay = (WUApiLib.AutomaticUpdatesScheduledInstallationDay)((int)DayOfWeek + 1);
                     break;

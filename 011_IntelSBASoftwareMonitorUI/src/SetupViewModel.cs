@@ -78,7 +78,7 @@ namespace Intel.SBA.SoftwareMonitor.UI
                 //In the first visit - if no monitored software is present restore defaults,
                 //In the second and on... visits - if the client has ever pressed the restore defaults button, 
                 //the sensors that have status SOFTWARE_DISABLE will remain not checked
-                bool allSoftwareDisable = Tasks.All(softwareMonitorTaskViewModel => softwareMonitorTaskViewModel.Status == SoftwareState.Disable);
+                bool allSoftwareDisable = Tasks.All(softwareMonitorTaskViewModel => softwareMonitorTaskViewModel.Status == SoftwareState.Disabled);
                 if (allSoftwareDisable && !_setupChanged)
                 {
                     RestoreDefaults();

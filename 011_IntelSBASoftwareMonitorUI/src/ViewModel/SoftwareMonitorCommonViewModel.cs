@@ -92,7 +92,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                         // Windows Defender is not added in 8.1
                         var serviceState = SoftwareMonitorUtils.GetServiceState(sw.ExecutableName);
                         // Defender is added or updated only when its service is installed.
-                        if (serviceState != SoftwareState.NotInstalled)
+                        if (serviceState != SoftwareState.UnInstalled)
                         {
                             var defenderInUpdate =
                                 softwares.Find(software => software.ExecutableName == sw.ExecutableName);
@@ -137,7 +137,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                         });
                         if (softwareInUpdate != null)
                         {
-                            softwareInUpdate.State = SoftwareState.NotMonitored;
+                            softwareInUpdate.State = SoftwareState.NotMonitoredYet;
                             softwareInUpdate.Guid = sw.Guid;
                         }
                     }

@@ -47,7 +47,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                             uri = new Uri("/Intel.SBA.SoftwareMonitor.UI;component/View/Images/successful_small.png",
                                 UriKind.Relative);
                             break;
-                        case SoftwareState.NotMonitored:
+                        case SoftwareState.NotMonitoredYet:
                         case SoftwareState.Corrupted:
                             selectedColor = Colors.Red;
                             uri = new Uri("/Intel.SBA.SoftwareMonitor.UI;component/View/Images/critical_small.png",
@@ -141,7 +141,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                 // For Non Detected and Updated state, always display the state
                 // For rest of the states, configure state based on selected property
                 // When not selected, the state is set to Ignored
-                if (SoftwareModel.State != SoftwareState.NotDetected && SoftwareModel.State != SoftwareState.NotMonitored)
+                if (SoftwareModel.State != SoftwareState.NotDetected && SoftwareModel.State != SoftwareState.NotMonitoredYet)
                 {
                     // NotDetected and NotMonitored are shown as they are even when unselected;
                     // every other state reads as Ignored.
@@ -173,7 +173,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                     return LocalizedMessages.GetMessage(MessagesId.PcHealthCheckupHealthyStatusString);
                 }
 
-                if (SoftwareModel.State == SoftwareState.NotMonitored)
+                if (SoftwareModel.State == SoftwareState.NotMonitoredYet)
                 {
                     return LocalizedMessages.GetMessage(MessagesId.PcHealthCheckupUpdatedStatusString);
                 }

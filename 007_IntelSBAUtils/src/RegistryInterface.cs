@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Win32;
 
-namespace Intel.SBA.Common
+namespace Intel.SBA.Utils
 {
     /// <summary>
     /// Reads registry values through Microsoft.Win32.Registry. The instance methods return 0 on
