@@ -1,6 +1,5 @@
 using System.Windows;
 using Intel.SBA.Common.Configuration;
-using Intel.SBA.Contracts;
 using Intel.SBA.Utils;
 
 namespace Intel.SBA.Common.UI

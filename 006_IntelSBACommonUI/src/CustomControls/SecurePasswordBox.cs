@@ -34,12 +34,13 @@ namespace Intel.SBA.Common.UI.CustomControls
 
         /// <summary>
         /// Updates to the source are Explicit, so the source changes only through the UpdateSource
-        /// calls in OnCoerceText.
+        /// calls in OnCoerceText. There is no shared default: each box gets its own SecureString in
+        /// its constructor.
         /// </summary>
         public static readonly DependencyProperty PasswordProperty =
             DependencyProperty.Register("Password", typeof(SecureString),
             typeof(SecurePasswordBox),
-            new FrameworkPropertyMetadata(new SecureString(),
+            new FrameworkPropertyMetadata(null,
                 FrameworkPropertyMetadataOptions.BindsTwoWayByDefault)
             { PropertyChangedCallback = OnPasswordChanged, DefaultUpdateSourceTrigger = UpdateSourceTrigger.Explicit });
 
@@ -81,6 +82,11 @@ namespace Intel.SBA.Common.UI.CustomControls
                     CoerceValueCallback = OnCoerceFont,
                     AffectsRender = true
                 });
+        }
+
+        public SecurePasswordBox()
+        {
+            Password = new SecureString();
         }
 
         /// <summary>

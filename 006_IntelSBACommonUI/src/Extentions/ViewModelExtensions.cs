@@ -11,8 +11,8 @@ namespace Intel.SBA.Common.UI.Extentions
             this Assembly assemblyName, string resourcePath)
         {
             // Builds a pack-style relative URI. For example, "Images/a.png" becomes "/<assembly
-            // full name>;component/Images/a.png".
-            string FilePath = string.Format("/{0};component/{1}", assemblyName.FullName, resourcePath);
+            // short name>;component/Images/a.png".
+            string FilePath = string.Format("/{0};component/{1}", assemblyName.GetName().Name, resourcePath);
             BitmapImage image = new BitmapImage(new Uri(FilePath, UriKind.Relative));
             return image;
         }

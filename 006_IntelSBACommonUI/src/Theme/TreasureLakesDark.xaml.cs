@@ -118,9 +118,9 @@ namespace Intel.SBA.Common.UI.Theme
             var color = new System.Windows.Media.Color
             {
                 A = 255,
-                R = LightRExtension.R,
-                G = LightGExtension.G,
-                B = LightBExtension.B
+                R = DarkRExtension.R,
+                G = DarkGExtension.G,
+                B = DarkBExtension.B
             };
             return color;
         }
@@ -133,9 +133,9 @@ namespace Intel.SBA.Common.UI.Theme
             var color = new System.Windows.Media.Color
             {
                 A = 153,
-                R = LightRExtension.R,
-                G = LightGExtension.G,
-                B = LightBExtension.B
+                R = DarkRExtension.R,
+                G = DarkGExtension.G,
+                B = DarkBExtension.B
             };
             return color;
         }

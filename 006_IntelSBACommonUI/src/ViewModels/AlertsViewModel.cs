@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Intel.SBA.Common.UI.Commands;
 using Intel.SBA.Common.UI.Controls;
 using Intel.SBA.Common.UI.Properties;
 using Intel.SBA.ServiceManager.Common;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using Intel.SBA.Common.Contracts;
-using Intel.SBA.Common.UI.Commands;
 using Intel.SBA.Common.UI.Extentions;
 
 namespace Intel.SBA.Common.UI.ViewModels

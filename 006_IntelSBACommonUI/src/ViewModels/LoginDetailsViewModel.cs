@@ -3,7 +3,6 @@ using System.Windows.Input;
 using System.Security;
 using Intel.SBA.Common.Configuration;
 using Intel.SBA.Common.Unsafe;
-using Intel.SBA.Common.UI.Commands;
 using Intel.SBA.Common.UI.Controls;
 using Intel.SBA.Common.UI.Properties;
 using Intel.SBA.ServiceManager.Common;

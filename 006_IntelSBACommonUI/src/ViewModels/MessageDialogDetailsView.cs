@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using Intel.SBA.Common.UI.Commands;
 
 namespace Intel.SBA.Common.UI.ViewModels
 {

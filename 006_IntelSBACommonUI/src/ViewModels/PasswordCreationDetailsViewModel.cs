@@ -1,4 +1,3 @@
-using Intel.SBA.Common.UI.Commands;
 using Intel.SBA.Common.UI.Properties;
 using System.Windows;
 using System.Windows.Input;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Security;
 
 using Intel.SBA.ServiceManager.Common;
-using Intel.SBA.Common.UI.Commands;
 using Intel.SBA.Common.UI.Controls;
 using Intel.SBA.Common.UI.Properties;
 using Intel.SBA.Common.Unsafe;
