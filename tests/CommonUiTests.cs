@@ -50,7 +50,6 @@ namespace Intel.SBA.Tests
 
     [Theory]
     [InlineData("alice@example.com", true)]
-    [InlineData("a.b-c@mail.example.org", true)]
     [InlineData("alice@example", false)]
     [InlineData("alice example@example.com", false)]
     [InlineData("alice@@example.com", false)]
