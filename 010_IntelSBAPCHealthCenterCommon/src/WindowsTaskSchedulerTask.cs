@@ -724,11 +724,11 @@ namespace Intel.SBA.PCHealthCenter.Common
                 var isConfigurationConsistent = true;
                 foreach (IExecAction action in Task.Definition.Actions)
                 {
-                    if (action.Type.Equals(typeof(IExecAction)))
+                    if (action.Type != _TASK_ACTION_TYPE.TASK_ACTION_EXEC)
                     {
-                        break;
+                        return false;
                     }
-                    isConfigurationConsistent |=
+                    isConfigurationConsistent &=
                         ((String.IsNullOrEmpty(action.Arguments) && String.IsNullOrEmpty(ActionArguments)) ||
                          (action.Arguments != null && action.Arguments.Equals(ActionArguments))) &&
                         (action.Path != null && (action.Path.Equals(ActionPath) || action.Path.Equals("\"" + ActionPath + "\"")));
