@@ -724,9 +724,9 @@ namespace Intel.SBA.PCHealthCenter.Common
                 var isConfigurationConsistent = true;
                 foreach (IExecAction action in Task.Definition.Actions)
                 {
-                    if (action.Type != _TASK_ACTION_TYPE.TASK_ACTION_EXEC)
+                    if (action.Type.Equals(typeof(IExecAction)))
                     {
-                        return false;
+                        break;
                     }
                     isConfigurationConsistent &=
                         ((String.IsNullOrEmpty(action.Arguments) && String.IsNullOrEmpty(ActionArguments)) ||
