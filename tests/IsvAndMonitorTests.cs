@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Xml.Serialization;
 using Intel.SBA.IsvSdk.Common;
 using Intel.SBA.ServiceManager.Common;
 using Intel.SBA.SoftwareMonitor.Common;
@@ -54,14 +53,6 @@ namespace Intel.SBA.Tests
       Assert.Equal(SoftwareState.Stopped, SoftwareMonitorUtils.ConvertServiceStatusToSoftwareToMonitorState(System.ServiceProcess.ServiceControllerStatus.Stopped));
     }
 
-    static T RoundTrip<T>(T value)
-    {
-      var serializer = new XmlSerializer(typeof(T));
-      var text = new StringWriter();
-      serializer.Serialize(text, value);
-      return (T)serializer.Deserialize(new StringReader(text.ToString()));
-    }
-
     [Fact]
     public void MonitorAndIsvDataRoundTripThroughXml()
     {
@@ -72,7 +63,7 @@ namespace Intel.SBA.Tests
         ExecutableName = "backup.exe", Guid = id, ExecutableType = SoftwareType.Service, ApplicationName = "Backup",
         FileCertInfoObject = new FileCertInfo { Subject = "CN=Vendor", IsSign = true, RootThumbprint = "AB12" }
       });
-      SoftwareMonitorData back = RoundTrip(data);
+      SoftwareMonitorData back = ServiceManagerTests.RoundTrip(data);
       Assert.True(back.Configured);
       Assert.Equal(30, back.Timeout);
       Assert.Equal(id, back.SoftwareData[0].Guid);
@@ -81,10 +72,10 @@ namespace Intel.SBA.Tests
 
       var swData = new IsvSwMonitorData();
       swData.IsvSoftwareData.Add(new IsvSoftwareData { ApplicationName = "Mail", ExecutableName = "mail.exe", ExcecutableType = ExcecutableType.Process });
-      Assert.Equal("mail.exe", RoundTrip(swData).IsvSoftwareData[0].ExecutableName);
+      Assert.Equal("mail.exe", ServiceManagerTests.RoundTrip(swData).IsvSoftwareData[0].ExecutableName);
       var hcData = new IsvHealthCenterData();
       hcData.TasksData.Add(new IsvTaskData { Name = "Clean", ExecutionCommandPath = "clean.exe", Guid = "g" });
-      Assert.Equal("clean.exe", RoundTrip(hcData).TasksData[0].ExecutionCommandPath);
+      Assert.Equal("clean.exe", ServiceManagerTests.RoundTrip(hcData).TasksData[0].ExecutionCommandPath);
     }
 
     [Fact]

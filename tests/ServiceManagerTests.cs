@@ -144,7 +144,7 @@ namespace Intel.SBA.Tests
       Assert.Equal(SeverityLevel.Normal, book.State);
     }
 
-    static T RoundTrip<T>(T value)
+    internal static T RoundTrip<T>(T value)
     {
       var serializer = new XmlSerializer(typeof(T));
       var text = new StringWriter();
