@@ -728,7 +728,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                     {
                         break;
                     }
-                    isConfigurationConsistent |=
+                    isConfigurationConsistent &=
                         ((String.IsNullOrEmpty(action.Arguments) && String.IsNullOrEmpty(ActionArguments)) ||
                          (action.Arguments != null && action.Arguments.Equals(ActionArguments))) &&
                         (action.Path != null && (action.Path.Equals(ActionPath) || action.Path.Equals("\"" + ActionPath + "\"")));
