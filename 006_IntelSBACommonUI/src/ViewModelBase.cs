@@ -60,7 +60,7 @@ namespace Intel.SBA.Common.UI
         #region Internal Methods
         protected ApplicationStatus GetApplicationSeverity(Guid ApplicationGuid)
         {
-            // Returns Unknown when no entry matches the id. With duplicate ids, the first match
+            // Returns DefaultNotSet when no entry matches the id. With duplicate ids, the first match
             // decides. Each call queries a new ServiceManager.
             var severity = ApplicationStatus.DefaultNotSet;
             var serviceManager = new ServiceManager();
@@ -72,7 +72,7 @@ namespace Intel.SBA.Common.UI
         }
 
         /// <summary>
-        /// Only Info and Warning map to a known status. Every other level gives Unknown.
+        /// Only Normal and Warning map to a known status. Every other level gives DefaultNotSet.
         /// </summary>
         protected ApplicationStatus SeverityToStatusConverter(SeverityLevel severityLevel)
         {
