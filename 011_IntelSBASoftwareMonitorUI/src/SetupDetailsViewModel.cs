@@ -11,6 +11,7 @@ using Intel.SBA.Utils;
 using Intel.SBA.Common.UI.Controls;
 using Intel.SBA.Common.UI.Contracts;
 using Intel.SBA.Common.UI.Properties;
+using Intel.SBA.SoftwareMonitor.UI.ViewModel;
 
 
 namespace Intel.SBA.SoftwareMonitor.UI

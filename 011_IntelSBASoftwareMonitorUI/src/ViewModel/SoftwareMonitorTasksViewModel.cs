@@ -31,8 +31,8 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
         {
             Service = service;
             Application = application;
-            Application.Status = GetApplicationSeverity(Intel.SBA.ServiceManager.SoftwareMonitor.SWMonitorId);
-            _watcher = new MessageEventWatcherImpl(Intel.SBA.ServiceManager.SoftwareMonitor.SWMonitorId.ToString());
+            Application.Status = GetApplicationSeverity(SoftwareMonitorImpl.ApplicationId);
+            _watcher = new MessageEventWatcherImpl(SoftwareMonitorImpl.ApplicationId.ToString());
             _watcher.EventArrived += HandleAlert;
             _watcher.Start();
         }
@@ -41,7 +41,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
         {
             // Application status changes only for this monitor's alerts, but the task list is
             // refreshed for every alert.
-            if (alert.ApplicationId == Intel.SBA.ServiceManager.SoftwareMonitor.SWMonitorId)
+            if (alert.ApplicationId == SoftwareMonitorImpl.ApplicationId)
             {
                 Application.Status = SeverityToStatusConverter(alert.ApplicationSeverityLevel);
             }
