@@ -13,7 +13,7 @@ namespace Intel.SBA.ServiceManager.Common
 	[XmlRoot("SbaMessagesData")]
 	public class SbaMessagesData : XmlFile<SbaMessagesData>
 	{
-		protected static string FileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.SbaMessagesDataFileName);
+		protected static string FileName = GlobalApplicationInfo.ApplicationDataPath + LocalizedMessages.GetMessage(NonLocalizedMessagesId.IntelSbaMessagesData);
 		private List<SbaMessage> _sbaMessages;
 
 		[XmlElement("SbaMessage")]
@@ -23,7 +23,7 @@ namespace Intel.SBA.ServiceManager.Common
 		{
 			// Loads the file with restricted security. Going by the method name, the data is reset
 			// when the file cannot be read.
-			return LoadOrClear(FileName, XmlFileSecurity.Restricted, logger);
+			return LoadOrClear(FileName, XmlFileSecurity.DpApi, logger);
 		}
 
 		public SbaMessagesData()

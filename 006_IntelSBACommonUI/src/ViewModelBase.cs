@@ -10,6 +10,7 @@ namespace Intel.SBA.Common.UI
     using Intel.SBA.Common.UI.Controls;
     using Intel.SBA.ServiceManager.Common;
     using Intel.SBA.Utils;
+    using SeverityLevel = Intel.SBA.ServiceManager.Common.SeverityLevel;
 
     /// <summary>
     /// The base class for our view model types.
@@ -61,7 +62,7 @@ namespace Intel.SBA.Common.UI
         {
             // Returns Unknown when no entry matches the id. With duplicate ids, the first match
             // decides. Each call queries a new ServiceManager.
-            var severity = ApplicationStatus.Unknown;
+            var severity = ApplicationStatus.DefaultNotSet;
             var serviceManager = new ServiceManager();
             var appsState = serviceManager.ApplicationsState();
             var appState = appsState.FirstOrDefault(app => app.ApplicationId == ApplicationGuid);
@@ -75,17 +76,17 @@ namespace Intel.SBA.Common.UI
         /// </summary>
         protected ApplicationStatus SeverityToStatusConverter(SeverityLevel severityLevel)
         {
-            var status = ApplicationStatus.Unknown;
+            var status = ApplicationStatus.DefaultNotSet;
             switch (severityLevel)
             {
-                case SeverityLevel.Info:
-                    status = ApplicationStatus.Good;
+                case SeverityLevel.Normal:
+                    status = ApplicationStatus.Success;
                     break;
                 case SeverityLevel.Warning:
-                    status = ApplicationStatus.Attention;
+                    status = ApplicationStatus.ErrorNonCritical;
                     break;
                 default:
-                    status = ApplicationStatus.Unknown;
+                    status = ApplicationStatus.DefaultNotSet;
                     break;
             }
 
@@ -94,7 +95,7 @@ namespace Intel.SBA.Common.UI
 
         protected ApplicationStatus GetApplicationStatus(Guid guid)
         {
-            var status = ApplicationStatus.Unknown;
+            var status = ApplicationStatus.DefaultNotSet;
             var serviceManager = new ServiceManager();
             var applicationsState = serviceManager.ApplicationsState();
             // Scans every entry, so with duplicate ids the last match decides, unlike

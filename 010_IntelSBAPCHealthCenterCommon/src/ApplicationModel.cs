@@ -16,8 +16,8 @@ namespace Intel.SBA.PCHealthCenter.Common
         {
             ApplicationName = GlobalApplicationInfo.PcHealthAppName;
             CommandLineIdentifier = "PCHealth";
-            ShortDescription = LocalizedMessages.GetMessage(MessagesId.PCHealthModuleDescription);
-            Status = ApplicationStatus.Working;
+            ShortDescription = LocalizedMessages.GetMessage(MessagesId.PCHealthDescription);
+            Status = ApplicationStatus.Success;
         }
     }
 }
