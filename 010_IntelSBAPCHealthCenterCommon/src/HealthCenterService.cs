@@ -138,7 +138,7 @@ namespace Intel.SBA.PCHealthCenter.Common
         /// <summary>
         /// Builds the configuration shown to the user. With onlyDefaults, only the Windows Update
         /// task counts as configured, and it is forced unselected. The whole merge runs under
-        /// SynchRoot because it changes the shared static task lists.
+        /// SynchRoot because it changes the items of the shared static task lists.
         /// </summary>
         private static HealthCenterConfiguration Load(bool onlyDefaults)
         {
@@ -152,7 +152,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 var healthCenterImpl = new HealthCenterImpl();
 
                 //get the Windows Update task which will have the TimeOfDay and DayOfWeek values  
-                HealthCenterConfigurationItem windowsUpdateTask = healthCenterImpl.Tasks().ToList().Find(task => task.TaskType.Equals(TaskType.WindowsUpdateTask));
+                HealthCenterConfigurationItem windowsUpdateTask = healthCenterImpl.Tasks().ToList().Find(task => task.TaskType.Equals(TaskType.WindowsUpdate));
 
                 // collect the configured tasks, or only the Windows Update task for defaults
                 List<HealthCenterConfigurationItem> configuredTasks;
@@ -185,7 +185,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 }
 
                 // combine Intel Tasks with the non-Intel and ISV extensible tasks
-                List<HealthCenterConfigurationItem> tasksData = _intelTasks.HealthCenterTasks;
+                List<HealthCenterConfigurationItem> tasksData = _intelTasks.HealthCenterTasks.ToList();
                 HealthCenterConfigurationItem stressTask;
                 //POSTR000010401840 - PC Health Center configured tasks are not in sync with Task Scheduler's task entries 
                 //remove the stress test variant that does not apply to this OS version
@@ -370,7 +370,7 @@ namespace Intel.SBA.PCHealthCenter.Common
 
             // filter out the non-scheduled, already set as expected
             List<HealthCenterConfigurationItem> currentManualAndUnknownTasks = currentTasks.Where(item => item.Status != TaskStatus.NotConfigured
-                                                                                                    && item.Status != TaskStatus.Unknown).ToList();
+                                                                                                    && item.Status != TaskStatus.None).ToList();
 
             // exclude configurations that match the current scheduled tasks
             IEnumerable<HealthCenterConfigurationItem> configuredTasks = configuration.Items.Except(currentManualAndUnknownTasks,
