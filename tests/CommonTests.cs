@@ -90,6 +90,31 @@ namespace Intel.SBA.Tests
     }
 
     [Fact]
+    public void XmlFilePrefersTheFileOfTheCurrentCultureAndFallsBackWhenItIsBroken()
+    {
+      string dir = TempDir();
+      string file = Path.Combine(dir, "settings.xml"), german = Path.Combine(dir, "settings.de-DE.xml");
+      File.WriteAllText(file, "<TestSettings><Name>base</Name></TestSettings>");
+      File.WriteAllText(german, "<TestSettings><Name>deutsch</Name></TestSettings>");
+      var old = Intel.SBA.Utils.LocalizedMessages.Culture;
+      Intel.SBA.Utils.LocalizedMessages.Culture = new System.Globalization.CultureInfo("de-DE");
+      try
+      {
+        Assert.Equal("deutsch", TestSettings.Load(file, XmlFileSecurity.None, true).Name);
+        Assert.Equal("base", TestSettings.Load(file, XmlFileSecurity.None, false).Name);
+        File.WriteAllText(german, "<TestSettings><Na");
+        TestSettings fallback = TestSettings.Load(file, XmlFileSecurity.None, true);
+        Assert.Equal("base", fallback.Name);
+        Assert.Equal(ConfigurationFileLoadStatus.LocalizedVersionNotOK, fallback.FileLoadStatus);
+      }
+      finally
+      {
+        Intel.SBA.Utils.LocalizedMessages.Culture = old;
+        Directory.Delete(dir, true);
+      }
+    }
+
+    [Fact]
     public void CertifiedXmlSignsVerifiesAndReportsTamperedAndUnsignedFiles()
     {
       string dir = TempDir();

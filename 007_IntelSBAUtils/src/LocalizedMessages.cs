@@ -12,10 +12,16 @@ namespace Intel.SBA.Utils
         private static readonly ResourceManager Resources =
             new ResourceManager("Intel.SBA.Utils.Messages", typeof(LocalizedMessages).Assembly);
 
+        private static CultureInfo _culture;
+
         /// <summary>
-        /// Culture of the localized texts; null means the current UI culture.
+        /// Culture of the localized texts; the current UI culture until one is set.
         /// </summary>
-        public static CultureInfo Culture { get; set; }
+        public static CultureInfo Culture
+        {
+            get { return _culture ?? CultureInfo.CurrentUICulture; }
+            set { _culture = value; }
+        }
 
         public static string GetMessage(MessagesId id)
         {

@@ -51,7 +51,7 @@ namespace Intel.SBA.Common
                 fileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.GetFileName(fileName));
             if (localized)
             {
-                CultureInfo culture = LocalizedMessages.Culture ?? CultureInfo.CurrentUICulture;
+                CultureInfo culture = LocalizedMessages.Culture;
                 string localizedName = Path.ChangeExtension(fileName, culture.Name + Path.GetExtension(fileName));
                 if (File.Exists(localizedName))
                 {
