@@ -40,6 +40,8 @@ namespace Intel.SBA.Tests
       missing.IsvSwMonitorData.IsvSoftwareData[0].ExecutableName = "";
       var ex = Assert.Throws<ArgumentException>(() => ValidateIsvInputData.ValidateAllFieldsFilled(missing));
       Assert.Equal("Invalid input data for 'IsvSwMonitorData' function.", ex.Message);
+      Assert.Equal("There is another application trying to register an application. Try again later.",
+        IsvResources.Isv_RegisterApplication_There_is_another_application_trying_to_register_an_application__try_again_later);
     }
   }
 }

@@ -32,6 +32,7 @@ namespace Intel.SBA.Tests
     {
       Assert.Equal("The service is not configured.", LocalizedMessages.GetMessage(MessagesId.ServiceNotConfiguredError));
       Assert.Equal("Logs", LocalizedMessages.GetMessage(NonLocalizedMessagesId.LogsFolderName));
+      Assert.Equal("HybridSettingsData", LocalizedMessages.GetMessage(NonLocalizedMessagesId.HybridSettingsDataString));
       Assert.Equal("The service is not configured.", new ServiceNotConfiguredException().Message);
       Assert.Equal("PC Health Center is locked after too many wrong passwords. Try again in a few minutes.",
         new SBAException(MessagesId.MessagePasswordLock, "PC Health Center").Message);
@@ -56,6 +57,7 @@ namespace Intel.SBA.Tests
         logger.Error(new InvalidOperationException("above the level"));
         logger.SupportInfo(MessagesId.ServiceNotConfiguredError);
         string log = File.ReadAllText(logger.FileName);
+        Assert.Contains(Path.Combine("Intel", "Intel(R) Small Business Advantage", "Logs"), logger.FileName);
         Assert.DoesNotContain("below the level", log);
         Assert.Contains("[Warning] at the level", log);
         Assert.Contains("above the level", log);

@@ -36,12 +36,13 @@ namespace Intel.SBA.IsvSdk.Common
         }
 
         /// <summary>
-        /// IsSignaturePartiallyEqual, and on a match the stored info takes this side's root
-        /// thumbprint when this side could read it.
+        /// IsSignaturePartiallyEqual with a root that either side could not read tolerated; on a
+        /// match the stored info takes this side's root thumbprint when this side could read it.
         /// </summary>
         public bool IsSignaturePartiallyEqualAndUpdate(FileCertInfo fileCertInfo)
         {
-            bool equal = IsSignaturePartiallyEqual(fileCertInfo);
+            bool equal = IsSignaturePartiallyEqual(fileCertInfo)
+                         || (fileCertInfo != null && fileCertInfo.IsSignaturePartiallyEqual(this));
             if (equal && !this.RootThumbprintRetrievedFailed)
             {
                 fileCertInfo.RootThumbprint = this.RootThumbprint;

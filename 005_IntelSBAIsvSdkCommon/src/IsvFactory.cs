@@ -23,7 +23,7 @@ namespace Intel.SBA.IsvSdk.Common
                 // returning the path.
                 if (!GetIsvDllPath(out _dllPath))
                 {
-                    throw new DllNotFoundException(IsvResources.Dll_not_found_exception);
+                    throw new DllNotFoundException(string.Format(IsvResources.Dll_not_found_exception, "Intel.SBA.IsvSdk.dll"));
                 }
                 if (!AuthenticDlls.VerifyFileTrust(_dllPath))
                 {
