@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Security;
 using System.Security.Cryptography.X509Certificates;
@@ -176,10 +177,19 @@ namespace Intel.SBA.Tests
     }
 
     [Fact]
-    public void SignedCatalogRefusesAnAssemblyWhoseStrongNameDoesNotMatch()
+    public void SignedCatalogAdmitsOnlyTheProductsOwnStrongName()
     {
       string reported = null;
       SignedCatalog.OnError = (title, message) => reported = message;
+      string folder = AppDomain.CurrentDomain.BaseDirectory;
+      string[] own = new[] { "Intel.SBA.Common.dll", "Intel.SBA.Common.UI.dll", "Intel.SBA.SoftwareMonitor.UI.dll" }.Select(name => Path.Combine(folder, name)).ToArray();
+      new SignedCatalog(own);
+      Assert.Null(reported);
+      // The catalog checks references in the parent of a base directory given without a final separator, as here.
+      Assert.All(own, file => Assert.True(new SafeCode().ValidateReferencedAssembliesSignature(Assembly.ReflectionOnlyLoadFrom(file), folder)));
+      Assert.Throws<SecurityException>(() => new SignedCatalog(new[] { Path.Combine(folder, "SbaCustomized.exe") }));
+      Assert.NotNull(reported);
+      reported = null;
       string foreign = typeof(FactAttribute).Assembly.Location;
       Assert.Throws<SecurityException>(() => new SignedCatalog(new[] { foreign }));
       Assert.NotNull(reported);
