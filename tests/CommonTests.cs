@@ -170,7 +170,6 @@ namespace Intel.SBA.Tests
       Assert.False(Conditions.IsExpired());
       Type bootstrapper = typeof(XmlFile<>).Assembly.GetType("Intel.SBA.Common.Bootstrapper`1").MakeGenericType(typeof(TestRunnable));
       var runable = (IRunable)Activator.CreateInstance(bootstrapper, new AssemblyCatalog(typeof(TestRunnable).Assembly));
-      bootstrapper.GetProperty("ShowMainWindowsOnStart", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(runable, true);
       int before = TestRunnable.Runs;
       runable.Run();
       Assert.Equal(before + 1, TestRunnable.Runs);

@@ -31,7 +31,7 @@ namespace Intel.SBA.Common
             _showMainWindow = true;
         }
 
-        public Bootstrapper(ComposablePartCatalog defaultCatalog)
+        public Bootstrapper(ComposablePartCatalog defaultCatalog) : this()
         {
             _defaultCatalog = defaultCatalog;
         }
