@@ -140,6 +140,12 @@ namespace Intel.SBA.Tests
       TestSettings unsigned = TestSettings.Load(plain, XmlFileSecurity.Signed);
       Assert.Equal(ConfigurationFileLoadStatus.Unsigned, unsigned.FileLoadStatus);
       Assert.Null(unsigned.Name);
+
+      foreach (string certificate in new[] { "not base64!", "AAAA" })
+      {
+        File.WriteAllText(plain, "<IntelSbaSignedXml Version=\"1\"><TestSettings /><Certificate>" + certificate + "</Certificate></IntelSbaSignedXml>");
+        Assert.Equal(ConfigurationFileLoadStatus.BadSignature, CertifiedXml.Load(plain).ConfigurationFileLoadStatus);
+      }
       Directory.Delete(dir, true);
     }
 

@@ -217,7 +217,7 @@ namespace Intel.SBA.Common
                             result.ConfigurationFileLoadStatus = ConfigurationFileLoadStatus.OK;
                     }
                 }
-                catch (XmlException )
+                catch (Exception ex) when (ex is XmlException || ex is FormatException || ex is CryptographicException)
                 {
                     result.ConfigurationFileLoadStatus = ConfigurationFileLoadStatus.BadSignature;
                 }
