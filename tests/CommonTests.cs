@@ -29,6 +29,11 @@ namespace Intel.SBA.Tests
     public void Run() { Runs++; }
   }
 
+  public class TestWmiTask : WmiImportedBase<TestSettings>
+  {
+    public static int Run() { return SafeRunWmiTask(() => { }, null); }
+  }
+
   public class CommonTests
   {
     internal static string TempDir()
@@ -179,6 +184,12 @@ namespace Intel.SBA.Tests
       int before = TestRunnable.Runs;
       runable.Run();
       Assert.Equal(before + 1, TestRunnable.Runs);
+    }
+
+    [Fact]
+    public void SafeRunWmiTaskTurnsAMissingMefSetupIntoAStatus()
+    {
+      Assert.NotEqual(0, TestWmiTask.Run());
     }
 
     [Fact]

@@ -113,10 +113,10 @@ namespace Intel.SBA.Common.Contracts
             }
             catch (Exception ex)
             {
-                // Logger may be null when MEF setup failed; that failure is itself the exception
-                // reaching this point.
-                if(Logger!=null)
-                    Logger.Error(ex);
+                // The field, not the Logger getter: it is null when MEF setup failed, that failure
+                // being the exception reaching this point, and the getter would retry and throw.
+                if(_loggerStaticHolder!=null)
+                    _loggerStaticHolder.Error(ex);
 
                 return ex.ToIntCommunicationLayerStatus();
             }
