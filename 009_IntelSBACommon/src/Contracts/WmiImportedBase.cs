@@ -175,7 +175,7 @@ namespace Intel.SBA.Common.Contracts
         {
             try
             {
-                InstrumentationManager.UnregisterAssembly(Assembly.GetExecutingAssembly());
+                InstrumentationManager.UnregisterAssembly(Assembly.GetAssembly(GetType()));
             }
             catch (Exception ex)
             {
