@@ -85,9 +85,9 @@ namespace Intel.SBA.Common.Contracts
                     // next access tries again.
                     var instance = new WmiImportedBase<T>();
                     MefWmiAdapter.SatisfyImportsOnce(instance);
-                    _imported = instance._imports;
                     _loggerStaticHolder = instance._logger;
                     _serviceManagerStaticHolder = instance._serviceManager;
+                    _imported = instance._imports;
                 }
             }
         }
