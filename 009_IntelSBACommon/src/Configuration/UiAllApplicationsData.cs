@@ -171,9 +171,10 @@ namespace Intel.SBA.Common.Configuration
                     }
                     var files = dir.GetFiles(LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + "*.xml" ).ToList();
                     // Every file that matches the prefix pattern is loaded except the two named
-                    // ones built from the Wx message; the files built from the Cw message are not
-                    // excluded here.
-                    foreach (var fileInfo in files.Where(fileInfo => fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + ".xml" && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + "CW.xml"))
+                    // ones built from the Wx message and the two base files built from the Cw
+                    // message, which AllApplications loads itself.
+                    foreach (var fileInfo in files.Where(fileInfo => fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + ".xml" && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + "CW.xml"
+                        && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Cw) + ".xml" && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Cw) + "CW.xml"))
                     {
                         try
                         {
@@ -220,7 +221,8 @@ namespace Intel.SBA.Common.Configuration
                         return _allNonIntelApps;
                     }
                     var files = dir.GetFiles(LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + "*.xml" ).ToList();
-                    foreach (var fileInfo in files.Where(fileInfo => fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + ".xml" && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + "CW.xml"))
+                    foreach (var fileInfo in files.Where(fileInfo => fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + ".xml" && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Wx) + "CW.xml"
+                        && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Cw) + ".xml" && fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.UiApplicationsData) + LocalizedMessages.GetMessage(NonLocalizedMessagesId.Cw) + "CW.xml"))
                     {
                         try
                         {
