@@ -190,9 +190,8 @@ namespace Intel.SBA.Common.Configuration
                         catch (Exception ex)
                         {
                             SbaLogger.Instance.Error(ex);
-                            // The first failing file stops the scan: files after it are skipped
-                            // and the partial list stays cached.
-                            return _nonIntelApps;
+                            // A failing file is skipped; the scan goes on with the next one.
+                            continue;
                         }
                     }
                 }
@@ -236,9 +235,8 @@ namespace Intel.SBA.Common.Configuration
                         catch (Exception ex)
                         {
                             SbaLogger.Instance.Error(ex);
-                            // As in NonIntelApps, the first failing file ends the scan and leaves
-                            // a partial cached list.
-                            return _allNonIntelApps;
+                            // As in NonIntelApps, a failing file is skipped and the scan goes on.
+                            continue;
                         }
                     }
                 }
