@@ -43,10 +43,11 @@ namespace Intel.SBA.Common.Configuration
         private static volatile HybridSettingsData _hybridSettingsData;
         private static volatile UiSettingsData _defaultUiSettingsData;
         /// <summary>
-        /// Written by every UiSettingsData.Load call in this class, including the load of default
-        /// data in NonLocalizedProductName. It therefore reflects whichever load ran last.
+        /// Written by the loads of the settings in this class; the load of default data in
+        /// NonLocalizedProductName keeps its own flag, _defaultCorrupted.
         /// </summary>
         private static bool _corrupted;
+        private static bool _defaultCorrupted;
 
         #endregion
         public static readonly string
@@ -245,16 +246,14 @@ namespace Intel.SBA.Common.Configuration
                             // turned on only for this one load, so other UiSettingsData loads in
                             // the meantime can read the default file too.
                             XmlFile<UiSettingsData>.LoadDefault = true;
-                            // This overwrites the shared _corrupted flag that ProductName also
-                            // relies on.
-                            _defaultUiSettingsData = UiSettingsData.Load(out _corrupted);
+                            _defaultUiSettingsData = UiSettingsData.Load(out _defaultCorrupted);
                             XmlFile<UiSettingsData>.LoadDefault = false;
                         }
                     }
                 }
                 string productName = LocalizedMessages.GetUnlocalizedMessage(MessagesId.ProductName);
 
-                if (!_corrupted)
+                if (!_defaultCorrupted)
                 {
                     productName = _defaultUiSettingsData == null || StringUtils.IsTrimmedStringNullOrEmpty(_defaultUiSettingsData.ProductName)
                                       ? LocalizedMessages.GetUnlocalizedMessage(MessagesId.ProductName)
