@@ -218,8 +218,8 @@ namespace Intel.SBA.Common.Configuration
                 string productName = LocalizedMessages.GetMessage(MessagesId.ProductName);
 
                 // When the settings file is corrupted, the default product name is kept and the
-                // file's name is ignored.
-                if (!_corrupted)
+                // file's name is ignored. UISettingsData is read first, so the flag is that of its load.
+                if (UISettingsData != null && !_corrupted)
                 {
                     productName = UISettingsData == null || StringUtils.IsTrimmedStringNullOrEmpty(UISettingsData.ProductName)
                                       ? LocalizedMessages.GetMessage(MessagesId.ProductName)
