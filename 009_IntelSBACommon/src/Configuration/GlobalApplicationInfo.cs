@@ -327,9 +327,7 @@ namespace Intel.SBA.Common.Configuration
             get
             {
                 bool retVal;
-                // This locks on a new boxed copy of the bool each time, so every call gets a
-                // different lock object.
-                lock ((object)_unRecoverableErrorFound)
+                lock (SynchRoot)
                 {
                     retVal = _unRecoverableErrorFound;
                 }
@@ -338,7 +336,7 @@ namespace Intel.SBA.Common.Configuration
 
             set
             {
-                lock ((object)_unRecoverableErrorFound)
+                lock (SynchRoot)
                 {
                     _unRecoverableErrorFound = value;
                 }
@@ -349,7 +347,7 @@ namespace Intel.SBA.Common.Configuration
             get
             {
                 bool retVal;
-                lock ((object)_updateAvailable)
+                lock (SynchRoot)
                 {
                     retVal = _updateAvailable;
                 }
@@ -358,7 +356,7 @@ namespace Intel.SBA.Common.Configuration
 
             set
             {
-                lock ((object)_updateAvailable)
+                lock (SynchRoot)
                 {
                     _updateAvailable = value;
                 }
