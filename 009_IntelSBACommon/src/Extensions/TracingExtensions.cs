@@ -56,7 +56,7 @@ namespace Intel.SBA.Common.Extensions
             var chronicDetail = message != null
                                     ? String.Format("[{0}ms]    {3}:{1}.{2}", sw.ElapsedMilliseconds, className, method, message)
                                     : String.Format("[{0}ms]    {1}.{2}", sw.ElapsedMilliseconds, className, method);
-            Out(chronicDetail);
+            action.Out(chronicDetail);
         }
     }
 }
