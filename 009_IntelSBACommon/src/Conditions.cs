@@ -54,10 +54,10 @@ namespace Intel.SBA.Common
 
             int value = 0;
             result = reg.ReadInt(keyValue, out value);
+            reg.Close();
             if (result != 0)
                 return false;
 
-            reg.Close();
             return value == Convert.ToInt32(registryValue);
         }
     }
