@@ -66,14 +66,18 @@ namespace Intel.SBA.Common
 
         public static bool IsStopped()
         {
-            var controller = new ServiceController(ServiceName);
-            return controller.Status == ServiceControllerStatus.Stopped;
+            using (var controller = new ServiceController(ServiceName))
+            {
+                return controller.Status == ServiceControllerStatus.Stopped;
+            }
         }
 
         public static bool IsStarted()
         {
-            var controller = new ServiceController(ServiceName);
-            return controller.Status == ServiceControllerStatus.Running;
+            using (var controller = new ServiceController(ServiceName))
+            {
+                return controller.Status == ServiceControllerStatus.Running;
+            }
         }
 
         /// <summary>
