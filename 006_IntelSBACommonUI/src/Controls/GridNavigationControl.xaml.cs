@@ -140,6 +140,9 @@ namespace Intel.SBA.Common.UI.Controls
             GridNavigationControl _this = d as GridNavigationControl;
             if (_this != null)
             {
+                // A new element count moves the last page, so the current page is clamped again.
+                if (e.Property == NumElementsProperty)
+                    _this.CoerceValue(CurrentPageNumberProperty);
                 if (_this.PropertyChanged != null)
                 {
                     _this.PropertyChanged(_this, new PropertyChangedEventArgs("IsNotLastPage"));
