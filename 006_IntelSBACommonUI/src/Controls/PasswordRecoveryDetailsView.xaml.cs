@@ -22,9 +22,9 @@ namespace Intel.SBA.Common.UI.Controls
         #region Private Methods
         /// <summary>
         /// PasswordBox.Password is not a dependency property, so it cannot be bound and is copied
-        /// into the view model by hand.
+        /// into the view model by hand, after each change of the box's text.
         /// </summary>
-        private void PasswordChanged()
+        private void PasswordChanged(object sender, TextChangedEventArgs e)
         {
             // DataContext must be a PasswordRecoveryDetailsViewModel or null; any other type makes
             // this cast throw, while null passes through and skips the copy.
@@ -34,7 +34,7 @@ namespace Intel.SBA.Common.UI.Controls
                 vm.Password = Password.Password;
             }
         }
-        private void PasswordConfirmChanged()
+        private void PasswordConfirmChanged(object sender, TextChangedEventArgs e)
         {
             PasswordRecoveryDetailsViewModel vm = (PasswordRecoveryDetailsViewModel)this.DataContext;
             if (vm != null)
@@ -46,11 +46,10 @@ namespace Intel.SBA.Common.UI.Controls
 
         #region Events
         /// <summary>
-        /// Copies the password and refreshes the caps-lock warning on every key press.
+        /// Refreshes the caps-lock warning on every key press.
         /// </summary>
         private void Password_KeyDown(object sender, KeyEventArgs e)
         {
-            PasswordChanged();
             // Console.CapsLock reads the system keyboard toggle state, so it works in a window
             // application without a console.
             if (Console.CapsLock)
@@ -94,7 +93,6 @@ namespace Intel.SBA.Common.UI.Controls
         /// </summary>
         private void PasswordConfirm_KeyDown(object sender, KeyEventArgs e)
         {
-            PasswordConfirmChanged();
             if (Console.CapsLock)
             {
                 capslockOnConfirmtWarning.Visibility = Visibility.Visible;
