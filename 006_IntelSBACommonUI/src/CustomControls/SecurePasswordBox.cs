@@ -180,12 +180,16 @@ namespace Intel.SBA.Common.UI.CustomControls
                     return originalValue;
                 }
                 // Any further surplus is removed at the caret, as after Backspace or Delete with
-                // no selection.
+                // no selection; with the caret at the end, from the end.
                 while (protectedPasswordBox.Password.Length > inputValue.Length)
                 {
                     if (protectedPasswordBox.Password.Length > protectedPasswordBox.CaretIndex)
                     {
                         protectedPasswordBox.Password.RemoveAt(protectedPasswordBox.CaretIndex);
+                    }
+                    else
+                    {
+                        protectedPasswordBox.Password.RemoveAt(protectedPasswordBox.Password.Length - 1);
                     }
                 }
                 // Only the positions from selectionIndex onward hold plain characters, so new
