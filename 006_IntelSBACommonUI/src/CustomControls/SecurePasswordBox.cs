@@ -87,6 +87,8 @@ namespace Intel.SBA.Common.UI.CustomControls
         public SecurePasswordBox()
         {
             Password = new SecureString();
+            // Copy and cut of the box's content are cancelled through OnCancelCommand.
+            DataObject.AddCopyingHandler(this, OnCancelCommand);
         }
 
         /// <summary>
@@ -149,8 +151,6 @@ namespace Intel.SBA.Common.UI.CustomControls
             {
                 return originalValue;
             }
-            // Copy and cut of the box's content are cancelled through OnCancelCommand.
-            DataObject.AddCopyingHandler(protectedPasswordBox, protectedPasswordBox.OnCancelCommand);
             string inputValue = originalValue as string;
             lock (protectedPasswordBox.toLock)
             {
