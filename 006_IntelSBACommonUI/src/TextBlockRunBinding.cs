@@ -40,8 +40,13 @@ namespace Intel.SBA.Common.UI
             // Only Run targets are handled. Other elements ignore the property.
             if (run == null) return;
 
+            INotifyPropertyChanged watched = null;
+            PropertyChangedEventHandler onWatchedChanged = null;
             run.DataContextChanged += (dataContextChangedSender, dataContextChangedArgs) =>
                                       {
+                                          // The object watched for the previous DataContext is
+                                          // released first.
+                                          if (watched != null) watched.PropertyChanged -= onWatchedChanged;
                                           // One value per path segment. For example, "A.B" gives
                                           // [A, A.B], and a null value ends the list early.
                                           var properties = GetValue(dataContextChangedArgs.NewValue, (string)e.NewValue);
@@ -56,28 +61,33 @@ namespace Intel.SBA.Common.UI
                                               if (!(obj is INotifyPropertyChanged)) break;
                                               propertyChanged = (INotifyPropertyChanged) obj;
                                           }
-                                          if (propertyChanged == null) return;
+                                          watched = propertyChanged;
+                                          // A null DataContext gives no values, so there is nothing
+                                          // to watch or write.
+                                          if (properties.Count == 0) return;
 
-                                          propertyChanged.PropertyChanged += (propertyChangedSender, propertyChangedArgs) =>
+                                          onWatchedChanged = (propertyChangedSender, propertyChangedArgs) =>
                                                                              {
                                                                                  string[] tempProperties = ((string)e.NewValue).Split('.');
                                                                                  // Only a change to the property named by the last
-                                                                                 // path segment updates the text.
-                                                                                 if (propertyChangedArgs.PropertyName.Equals(tempProperties[tempProperties.Length - 1]))
+                                                                                 // path segment, or to all properties (a null or empty
+                                                                                 // name), updates the text.
+                                                                                 if (string.IsNullOrEmpty(propertyChangedArgs.PropertyName) || propertyChangedArgs.PropertyName.Equals(tempProperties[tempProperties.Length - 1]))
                                                                                  {
                                                                                      // Re-reads just that property from the sender, so
                                                                                      // the list's last entry is its new value.
-                                                                                     var tempProperties2 = GetValue(propertyChangedSender, propertyChangedArgs.PropertyName);
+                                                                                     var tempProperties2 = GetValue(propertyChangedSender, tempProperties[tempProperties.Length - 1]);
                                                                                      object value = tempProperties2[tempProperties2.Count - 1];
 
-                                                                                     // The write is queued on the dispatcher rather than
-                                                                                     // done inline.
-                                                                                     Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
+                                                                                     // The write is queued on the Run's dispatcher rather
+                                                                                     // than done inline, whatever thread raised the event.
+                                                                                     run.Dispatcher.BeginInvoke(new Action(() =>
                                                                                      {
                                                                                          run.Text = value == null ? null : value.ToString();
                                                                                      }));
                                                                                  }
                                                                              };
+                                          if (propertyChanged != null) propertyChanged.PropertyChanged += onWatchedChanged;
 
                                           Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
                                                   {
