@@ -70,18 +70,18 @@ namespace Intel.SBA.Common.UI
         }
 
         /// <summary>
-        /// Falls back to en-US when no folder named after the current UI culture exists relative to
-        /// the current directory.
+        /// Falls back to en-US when no folder named after the current UI culture exists in the
+        /// Documentation folder of the program's base directory.
         /// </summary>
         public static string GetLocalCulture()
         {
-            if (!Directory.Exists(System.Globalization.CultureInfo.CurrentUICulture.Name))
+            if (!Directory.Exists(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory) + ChmPathLocation + System.Globalization.CultureInfo.CurrentUICulture.Name))
             {
                 return @"\en-US\";
             }
             else
             {
-                return System.Threading.Thread.CurrentThread.CurrentCulture.Name;
+                return System.Globalization.CultureInfo.CurrentUICulture.Name;
             }
         }
     }
