@@ -144,8 +144,8 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                 }
 
                 // Join intel and Non Intel software
-                List<SoftwareData> softwareOtherSoftwareData = softwareMonitorOtherData.SoftwareData;
-                // This appends the ISV entries into the list owned by the loaded XML data object.
+                // A copy, so the ISV entries are not appended to the cached XML data's own list.
+                List<SoftwareData> softwareOtherSoftwareData = new List<SoftwareData>(softwareMonitorOtherData.SoftwareData);
                 softwareOtherSoftwareData.AddRange(isvSw);
                 foreach (var applicationData in softwareOtherSoftwareData)
                 {
