@@ -39,6 +39,9 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                         catch (Exception ex)
                         {
                             SbaLogger.Instance.Error(ex);
+                            // Rethrown, so the caller reports the failed load instead of
+                            // reading a null result.
+                            throw;
                         }
                     }
                 }
