@@ -50,10 +50,9 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                 // update the state of the Apps that are currently being monitored from XML file
                 foreach (var applicationData in data.SoftwareData)
                 {
-                    // The cap is checked against the monitored list, which does not grow inside
-                    // this loop, so additions to updatedSoftwares are not counted. The final list
-                    // can therefore exceed the cap.
-                    if (softwares.Count == MaxSupportedSwToShow)
+                    // The cap counts the monitored list together with the entries collected for
+                    // addition, so the final list does not exceed it.
+                    if (softwares.Count + updatedSoftwares.Count == MaxSupportedSwToShow)
                     {
                         SbaLogger.Instance.SupportInfo(MessagesId.ResultLimitReachedFor);
                         break;
@@ -149,9 +148,9 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                 softwareOtherSoftwareData.AddRange(isvSw);
                 foreach (var applicationData in softwareOtherSoftwareData)
                 {
-                    // The cap again counts only the monitored list, not the entries collected for
+                    // The cap again counts the monitored list and the entries collected for
                     // addition.
-                    if (softwares.Count == MaxSupportedSwToShow)
+                    if (softwares.Count + updatedSoftwares.Count == MaxSupportedSwToShow)
                     {
                         break;
                     }
