@@ -217,11 +217,12 @@ namespace Intel.SBA.Common.UI.ViewModels
             }
 
             var oldAppSettings = serviceManager.GetAppMailSettings(_applicationId);
-            // Recipients are compared by count and set difference, so order does not matter. Old
-            // [a, b] matches new [b, a].
+            // Recipients are compared by count and set difference both ways, so order does not
+            // matter. Old [a, b] matches new [b, a]; old [a, a] does not match new [a, b].
             if (oldAppSettings != null && oldAppSettings.RecipientMails != null &&
                 oldAppSettings.RecipientMails.Count() == appMailSettings.RecipientMails.Count() &&
-                oldAppSettings.RecipientMails.Except(appMailSettings.RecipientMails).Count() == 0)
+                oldAppSettings.RecipientMails.Except(appMailSettings.RecipientMails).Count() == 0 &&
+                appMailSettings.RecipientMails.Except(oldAppSettings.RecipientMails).Count() == 0)
             {
                 // && binds tighter than ||. The write is skipped when alerts stay off, or when
                 // they stay on with the same frequency and the same recipients.
