@@ -211,6 +211,8 @@ namespace Intel.SBA.Common.UI
             uint t = Win32.GetIdleTime();
             if (t >= Idletime)
             {
+                // The timer rests until the next login starts it again.
+                _aTimer.Change(Timeout.Infinite, Timeout.Infinite);
                 LogOut();
             }
             else
