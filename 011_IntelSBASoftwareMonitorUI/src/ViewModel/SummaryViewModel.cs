@@ -90,8 +90,9 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                             // to pick up the new monitoring choices.
                             setupView.ShowDialog();
                             // Assigning through the setter re-runs the button update and
-                            // subscription. The previous instance is not disposed, so its watcher
-                            // keeps running.
+                            // subscription. The previous instance is disposed first, so its watcher
+                            // stops.
+                            TasksViewModel.Dispose();
                             TasksViewModel = new SoftwareMonitorTasksViewModel(Service, _applicationModel);
                         }
                     }
