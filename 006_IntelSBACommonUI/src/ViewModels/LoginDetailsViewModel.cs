@@ -110,6 +110,11 @@ namespace Intel.SBA.Common.UI.ViewModels
                             MessageBoxView.Error(string.Format(LocalizedMessages.GetMessage(messageId), GlobalApplicationInfo.ProductName));
                             SbaLogger.Instance.SupportInfo(string.Format(LocalizedMessages.GetUnlocalizedMessage(messageId), GlobalApplicationInfo.NonLocalizedProductName));
                         }
+                        else
+                        {
+                            // Any other status is logged like any other failure.
+                            SbaLogger.Instance.Error((Exception)ex);
+                        }
                     }
                     catch (Exception ex)
                     {

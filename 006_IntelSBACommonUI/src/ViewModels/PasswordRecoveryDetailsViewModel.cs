@@ -300,6 +300,10 @@ namespace Intel.SBA.Common.UI.ViewModels
                                         MessageBoxView.Error(string.Format(LocalizedMessages.GetMessage(messageId), GlobalApplicationInfo.ProductName));
                                         SbaLogger.Instance.SupportInfo(string.Format(LocalizedMessages.GetUnlocalizedMessage(messageId), GlobalApplicationInfo.NonLocalizedProductName));
                                     }
+                                    else
+                                    {
+                                        SbaLogger.Instance.Error((Exception)ex);
+                                    }
                                 }
                             }
                         }
