@@ -109,6 +109,14 @@ namespace Intel.SBA.Tests
     }
 
     [Fact]
+    public void TaskNotRegisteredDoesNotRunAndIsNotIncomplete()
+    {
+      HealthCenterTaskBase task = Task(TaskType.WindowsTaskScheduler, TaskFrequency.UponBoot, "Cleanup " + Guid.NewGuid().ToString("N"), "/bin/true");
+      Assert.False(task.Run());
+      Assert.False(task.IsIncomplete);
+    }
+
+    [Fact]
     public void FactoryGivesEachTaskTypeItsClass()
     {
       Assert.IsType<WindowsTaskSchedulerTask>(Task(TaskType.WindowsTaskScheduler, TaskFrequency.Weekly));

@@ -282,7 +282,7 @@ namespace Intel.SBA.PCHealthCenter.Common
             }
             catch (Exception ex)
             {
-                SbaLogger.Instance.Error("Unable to run task " + Task.Name);
+                SbaLogger.Instance.Error("Unable to run task " + TaskName);
                 SbaLogger.Instance.Error(ex);
                 return false;
             }
@@ -420,8 +420,8 @@ namespace Intel.SBA.PCHealthCenter.Common
         {
             get
             {
-                // A nonzero result from a real run also makes the task incomplete.
-                return base.IsIncomplete || (Task.LastTaskResult != 0 && LastTimeTaskRun != DateTime.MinValue);
+                // A nonzero result from a real run of a registered task also makes it incomplete.
+                return base.IsIncomplete || (Task != null && Task.LastTaskResult != 0 && LastTimeTaskRun != DateTime.MinValue);
             }
         }
 
