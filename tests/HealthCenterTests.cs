@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using System.Threading;
 using Intel.SBA.PCHealthCenter.Common;
 using Intel.SBA.ServiceManager.Common;
@@ -106,6 +107,8 @@ namespace Intel.SBA.Tests
       agent.Settings.NotificationLevel = AutomaticUpdatesNotificationLevel.aunlDisabled;
       agent.Settings.Save();
       Assert.Equal(TaskStatus.NotConfigured, Task(TaskType.WindowsUpdate, TaskFrequency.Weekly).State);
+      // Off: the disabled level is what ScheduleTask sets for it.
+      Assert.True(Task(TaskType.WindowsUpdate, TaskFrequency.None).IsConfigurationConsistent);
     }
 
     [Fact]
@@ -114,6 +117,19 @@ namespace Intel.SBA.Tests
       HealthCenterTaskBase task = Task(TaskType.WindowsTaskScheduler, TaskFrequency.UponBoot, "Cleanup " + Guid.NewGuid().ToString("N"), "/bin/true");
       Assert.False(task.Run());
       Assert.False(task.IsIncomplete);
+    }
+
+    [Fact]
+    public void WindowsUpdateTickWhoseRefreshFailsStillReportsAndKeepsTheProcess()
+    {
+      HealthCenterTaskBase task = Task(TaskType.WindowsUpdate, TaskFrequency.Weekly);
+      var ticked = new ManualResetEvent(false);
+      task.TaskUpdateEvent = name => ticked.Set();
+      task.StartWatchingForUpdates();
+      // Ticks now. Under Mono the tick's RevertToSelfContext throws, as a failing service call would.
+      ((Timer)typeof(WindowsUpdateTask).GetField("_watcher", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(task)).Change(0, Timeout.Infinite);
+      Assert.True(ticked.WaitOne(5000));
+      task.StopWatchingForUpdates();
     }
 
     [Fact]

@@ -127,13 +127,13 @@ namespace Intel.SBA.PCHealthCenter.Common
                 try
                 {
                     // Consistent only when the service is enabled, the notification level is
-                    // scheduled installation, the day matches the frequency and the hour equals
-                    // TimeOfDay.Hours. Minutes are ignored.
+                    // scheduled installation (disabled for Off), the day matches the frequency and
+                    // the hour equals TimeOfDay.Hours. Minutes are ignored.
                     var isConsistent = true;
                     
                     isConsistent &= _automaticUpdates.ServiceEnabled;
                     
-                    isConsistent &= _automaticUpdates.Settings.NotificationLevel == WUApiLib.AutomaticUpdatesNotificationLevel.aunlScheduledInstallation;
+                    isConsistent &= _automaticUpdates.Settings.NotificationLevel == (TaskFrequency == TaskFrequency.None ? WUApiLib.AutomaticUpdatesNotificationLevel.aunlDisabled : WUApiLib.AutomaticUpdatesNotificationLevel.aunlScheduledInstallation);
                     
                     if (TaskFrequency == TaskFrequency.Daily)
                     {
@@ -226,14 +226,21 @@ namespace Intel.SBA.PCHealthCenter.Common
             {
                 StopWatchingForUpdates();
                 // A Timer built without a due time does not fire until Change is called. Each tick
-                // refreshes the settings, then raises TaskUpdateEvent on a thread-pool thread,
-                // whether or not anything changed.
+                // refreshes the settings, logging a failure, then raises TaskUpdateEvent on a
+                // thread-pool thread, whether or not anything changed.
                 _watcher = new Timer(_ =>
                                          {
-                                             using (new RevertToSelfContext())
+                                             try
                                              {
-                                                 _automaticUpdates.Settings.Refresh();
+                                                 using (new RevertToSelfContext())
+                                                 {
+                                                     _automaticUpdates.Settings.Refresh();
 
+                                                 }
+                                             }
+                                             catch (Exception exception)
+                                             {
+                                                 Logger.Error(exception);
                                              }
                                              if (TaskUpdateEvent != null)
                                                  TaskUpdateEvent(Name);
