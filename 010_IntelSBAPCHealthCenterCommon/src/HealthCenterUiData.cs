@@ -101,12 +101,15 @@ namespace Intel.SBA.PCHealthCenter.Common
         private static HealthCenterUiData _healthCenterData;
         /// <summary>
         /// Clears the cache so the extension files are scanned again on the next load. The reset
-        /// happens outside the lock.
+        /// and the load happen under the lock.
         /// </summary>
         public static HealthCenterUiData Reload()
         {
-            _healthCenterData = null;
-            return Load();
+            lock (SynchRoot)
+            {
+                _healthCenterData = null;
+                return Load();
+            }
         }
 
         public static HealthCenterUiData Load()
@@ -119,16 +122,17 @@ namespace Intel.SBA.PCHealthCenter.Common
                     // Check it again after acquiring the lock
                     if (_healthCenterData == null)
                     {
+                        // filled here and set to _healthCenterData only when done, so the unlocked
+                        // check above never hands out a list still being filled; stays the
+                        // defaults in case the xml file cannot be loaded
+                        var loadedData = new HealthCenterUiData();
                         try
                         {
-                            // set the _healthCenterData instance to defaults in case the xml file cannot be loaded
-                            _healthCenterData = new HealthCenterUiData();
-
                             var directoryInfo = new DirectoryInfo(GlobalApplicationInfo.ApplicationDataPath);
                             //nothing to load if the folder does not exist
                             if (!directoryInfo.Exists)
                             {
-                                return _healthCenterData;
+                                return _healthCenterData = loadedData;
                             }
 
                             // get all NonIntel files
@@ -136,7 +140,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                                 directoryInfo.GetFiles(LocalizedMessages.GetMessage(
                                     NonLocalizedMessagesId.HealthCenterData) + "*.xml");
 
-                            // parse each file and add to global _healthCenterData
+                            // parse each file and add to loadedData
                             foreach (FileInfo file in files)
                             {
                                 // The default data file can match the search pattern, so it is
@@ -157,7 +161,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                                             healthCenterData.HealthCenterTasks;
                                         if (hcTasks != null)
                                         {
-                                            _healthCenterData.HealthCenterTasks.AddRange(hcTasks);
+                                            loadedData.HealthCenterTasks.AddRange(hcTasks);
                                         }
                                     }
                                     catch (Exception ex)
@@ -171,6 +175,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                         {
                             SbaLogger.Instance.Error(ex);
                         }
+                        _healthCenterData = loadedData;
                     }
                 }
             }
