@@ -103,5 +103,10 @@ namespace Intel.SBA.PCHealthCenter.Common
         /// Ignore the task in the messages alert, health status, it will still appear in the health dashboard
         /// </summary>
         public bool Ignore { get; set; }
+
+        internal HealthCenterConfigurationItem Copy()
+        {
+            return (HealthCenterConfigurationItem)MemberwiseClone();
+        }
     }
 }

@@ -138,7 +138,7 @@ namespace Intel.SBA.PCHealthCenter.Common
         /// <summary>
         /// Builds the configuration shown to the user. With onlyDefaults, only the Windows Update
         /// task counts as configured, and it is forced unselected. The whole merge runs under
-        /// SynchRoot because it changes the items of the shared static task lists.
+        /// SynchRoot and changes copies of the items of the shared static task lists.
         /// </summary>
         private static HealthCenterConfiguration Load(bool onlyDefaults)
         {
@@ -185,7 +185,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 }
 
                 // combine Intel Tasks with the non-Intel and ISV extensible tasks
-                List<HealthCenterConfigurationItem> tasksData = _intelTasks.HealthCenterTasks.ToList();
+                List<HealthCenterConfigurationItem> tasksData = _intelTasks.HealthCenterTasks.Select(task => task.Copy()).ToList();
                 HealthCenterConfigurationItem stressTask;
                 //POSTR000010401840 - PC Health Center configured tasks are not in sync with Task Scheduler's task entries 
                 //remove the stress test variant that does not apply to this OS version
@@ -217,7 +217,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                     task => task.TaskType != TaskType.NonIntel
                     || File.Exists(
                         Environment.ExpandEnvironmentVariables(
-                            task.ExecutionCommandPath))).ToList();
+                            task.ExecutionCommandPath))).Select(task => task.Copy()).ToList();
 
                 WindowsRedirectionHelper.Wow64RevertWow64FsRedirection(oldValue);
 
