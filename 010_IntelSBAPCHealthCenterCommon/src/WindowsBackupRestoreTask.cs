@@ -70,7 +70,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                     SbaLogger.Instance.Error(string.Format("Failed to run Windows Backup, Couldn't find the file {0}",sdcltPath));
                 }
                 // kick off system backup
-                Process sdcltProcess = new Process
+                using (Process sdcltProcess = new Process
                                            {
                                                StartInfo =
                                                    {
@@ -79,13 +79,14 @@ namespace Intel.SBA.PCHealthCenter.Common
                                                        CreateNoWindow = true,
                                                        UseShellExecute = true
                                                    }
-                                           };
-
-                sdcltProcess.Start();
-                // This blocks until sdclt exits, so success means only that the kickoff exited
-                // with code 0.
-                sdcltProcess.WaitForExit();
-                return sdcltProcess.ExitCode == 0;
+                                           })
+                {
+                    sdcltProcess.Start();
+                    // This blocks until sdclt exits, so success means only that the kickoff exited
+                    // with code 0.
+                    sdcltProcess.WaitForExit();
+                    return sdcltProcess.ExitCode == 0;
+                }
             }
             catch (Exception e)
             {
@@ -127,7 +128,7 @@ namespace Intel.SBA.PCHealthCenter.Common
             get
             {
                 // Throws if the key cannot be opened or the value cannot be read; callers catch
-                // and log. The key is left unclosed when either read fails.
+                // and log. The key is closed once the value is read.
                 RegistryInterface reg = new RegistryInterface();
                 long retVal = reg.Open(RegistryInterface.HkeyLocalMachine, @"Software\Microsoft\Windows\CurrentVersion\WindowsBackup\Status", false, false, false);
 
@@ -138,13 +139,13 @@ namespace Intel.SBA.PCHealthCenter.Common
 
                 int statusCode = -1;
                 retVal = reg.ReadInt("LastResultCode", out statusCode);
+                reg.Close();
 
                 if (retVal != 0)
                 {
                     throw new Exception("Open reg failed: " + retVal);
                 }
 
-                reg.Close();
                 return statusCode;
             }
         }

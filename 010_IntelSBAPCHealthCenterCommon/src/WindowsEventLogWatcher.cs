@@ -16,21 +16,21 @@ namespace Intel.SBA.PCHealthCenter.Common
         {
             // The log is enabled and set to circular mode, and this is saved, before the watcher
             // is created.
-            var logInfo = new EventLogConfiguration(logPath) { IsEnabled = true, LogMode = EventLogMode.Circular };
-            logInfo.SaveChanges();
-
-            lock (_locker)
+            using (var logInfo = new EventLogConfiguration(logPath) { IsEnabled = true, LogMode = EventLogMode.Circular })
             {
-                var logQuery = new EventLogQuery(logPath, PathType.LogName, query);
-                // Any earlier watcher is disposed first, so repeat calls replace the subscription
-                // and never leave two handlers attached.
-                StopWatchingForUpdates();
-                _watcher = new EventLogWatcher(logQuery);
-                _watcher.EventRecordWritten += handler;
-                _watcher.Enabled = true;
-            }
+                logInfo.SaveChanges();
 
-            logInfo.Dispose();
+                lock (_locker)
+                {
+                    var logQuery = new EventLogQuery(logPath, PathType.LogName, query);
+                    // Any earlier watcher is disposed first, so repeat calls replace the subscription
+                    // and never leave two handlers attached.
+                    StopWatchingForUpdates();
+                    _watcher = new EventLogWatcher(logQuery);
+                    _watcher.EventRecordWritten += handler;
+                    _watcher.Enabled = true;
+                }
+            }
         }
 
         public void StopWatchingForUpdates()
