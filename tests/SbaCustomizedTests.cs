@@ -139,6 +139,19 @@ namespace Intel.SBA.Tests
     }
 
     [Fact]
+    public void CancellingTheInstallerDialogLeavesTheFormUsable()
+    {
+      using (CabCreator form = Open(_dir))
+      using (var closer = new System.Windows.Forms.Timer { Interval = 300 })
+      {
+        closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form).ToArray()) f.Close(); };
+        closer.Start();
+        Get<Button>(form, "btnBrowseInstaller").PerformClick();
+        Assert.Equal("", Get<TextBox>(form, "txtPathInstaller").Text);
+      }
+    }
+
+    [Fact]
     public void PathsSetOnOneWindowAreReadBackByANewOne()
     {
       string missing = Path.Combine(_dir, "missing");

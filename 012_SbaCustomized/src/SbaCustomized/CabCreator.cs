@@ -60,7 +60,11 @@ namespace SbaCustomized
         private void btnBrowseInstaller_Click(object sender, EventArgs e)
         {
             txtPathInstaller.Text = GetFilePath();
-            checkFile("setup.exe", txtPathInstaller.Text);
+            // A cancelled dialog gives an empty path, which has no file name to check.
+            if (txtPathInstaller.Text != "")
+            {
+                checkFile("setup.exe", txtPathInstaller.Text);
+            }
         }
 
         /// <summary>
