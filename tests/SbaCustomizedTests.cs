@@ -152,6 +152,25 @@ namespace Intel.SBA.Tests
     }
 
     [Fact]
+    public void BrandingIsReadWhileTheFileIsOpenElsewhere()
+    {
+      string current = Environment.CurrentDirectory;
+      File.WriteAllText(Path.Combine(_dir, "Branding.xml"), "<BrandingInfo><ApplicationTitle>Reseller Tool</ApplicationTitle></BrandingInfo>");
+      using (File.Open(Path.Combine(_dir, "Branding.xml"), FileMode.Open, FileAccess.Read, FileShare.Read))
+      {
+        try
+        {
+          Environment.CurrentDirectory = _dir;
+          Assert.Equal("Reseller Tool", BrandingInfo.GetBrandingInfo()?.ApplicationTitle);
+        }
+        finally
+        {
+          Environment.CurrentDirectory = current;
+        }
+      }
+    }
+
+    [Fact]
     public void PathsSetOnOneWindowAreReadBackByANewOne()
     {
       string missing = Path.Combine(_dir, "missing");

@@ -21,7 +21,7 @@ namespace SbaCustomized
 
                 // The relative name resolves against the process's current directory.
                 using (System.IO.FileStream fs = System.IO.File.Open("Branding.xml",
-                    System.IO.FileMode.Open))
+                    System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
                 {
                     if (fs != null)
                     {
@@ -43,12 +43,14 @@ namespace SbaCustomized
                 XmlSerializer xmlSerializer = new XmlSerializer(typeof(BrandingInfo));
                 // Create empties an existing file before writing. Errors are swallowed, so a
                 // failed save goes unreported.
-                System.IO.FileStream fs = System.IO.File.Open("Branding.xml",
-                    System.IO.FileMode.Create);
-                if (fs != null)
+                using (System.IO.FileStream fs = System.IO.File.Open("Branding.xml",
+                    System.IO.FileMode.Create))
                 {
-                    xmlSerializer.Serialize(fs, bi);
-                    fs.Close();
+                    if (fs != null)
+                    {
+                        xmlSerializer.Serialize(fs, bi);
+                        fs.Close();
+                    }
                 }
             }
             catch (Exception ex)
