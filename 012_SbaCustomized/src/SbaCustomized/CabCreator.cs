@@ -324,25 +324,30 @@ namespace SbaCustomized
         {
             if (certificate != null)
             {
-                Process p = new Process();
-                p.StartInfo.FileName = txtPathSDK.Text + Path.DirectorySeparatorChar + "signtool.exe";
-                p.StartInfo.Arguments = "sign /t http://timestamp.verisign.com/scripts/timstamp.dll /sha1 " + certificate.Thumbprint +  " \"" + filename + "\"";
-                p.StartInfo.RedirectStandardError = true;
-                p.StartInfo.RedirectStandardOutput = true;
-                p.StartInfo.UseShellExecute = false;
-                p.Start();
-                p.WaitForExit();
-                // signtool returns 0 on success. Otherwise its arguments, stderr and stdout are
-                // logged.
-                if(p.ExitCode == 0)
+                using (Process p = new Process())
                 {
-                    installer_ProgressUpdate(this,new ProgressUpdateArgs(0,ProgressMessageType.Info,"File Signed Successfully"));
-                }
-                else
-                {
-                    installer_ProgressUpdate(this, new ProgressUpdateArgs(0, ProgressMessageType.Error, "SignTool Failed with exit code: " + p.ExitCode.ToString(CultureInfo.CurrentCulture) + " ARGS:" + p.StartInfo.Arguments));
-                    installer_ProgressUpdate(this, new ProgressUpdateArgs(0, ProgressMessageType.Error, p.StandardError.ReadToEnd()));
-                    installer_ProgressUpdate(this, new ProgressUpdateArgs(0, ProgressMessageType.Error, p.StandardOutput.ReadToEnd()));
+                    p.StartInfo.FileName = txtPathSDK.Text + Path.DirectorySeparatorChar + "signtool.exe";
+                    p.StartInfo.Arguments = "sign /t http://timestamp.verisign.com/scripts/timstamp.dll /sha1 " + certificate.Thumbprint +  " \"" + filename + "\"";
+                    p.StartInfo.RedirectStandardError = true;
+                    p.StartInfo.RedirectStandardOutput = true;
+                    p.StartInfo.UseShellExecute = false;
+                    p.Start();
+                    // Both pipes are read while signtool runs, so a full pipe cannot stall it.
+                    var error = p.StandardError.ReadToEndAsync();
+                    string output = p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                    // signtool returns 0 on success. Otherwise its arguments, stderr and stdout are
+                    // logged.
+                    if(p.ExitCode == 0)
+                    {
+                        installer_ProgressUpdate(this,new ProgressUpdateArgs(0,ProgressMessageType.Info,"File Signed Successfully"));
+                    }
+                    else
+                    {
+                        installer_ProgressUpdate(this, new ProgressUpdateArgs(0, ProgressMessageType.Error, "SignTool Failed with exit code: " + p.ExitCode.ToString(CultureInfo.CurrentCulture) + " ARGS:" + p.StartInfo.Arguments));
+                        installer_ProgressUpdate(this, new ProgressUpdateArgs(0, ProgressMessageType.Error, error.Result));
+                        installer_ProgressUpdate(this, new ProgressUpdateArgs(0, ProgressMessageType.Error, output));
+                    }
                 }
             }
             else
