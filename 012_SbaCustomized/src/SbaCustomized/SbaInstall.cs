@@ -410,7 +410,7 @@ namespace SbaCustomized
                   hklmRunKey.Close();
                }
             }
-            hklmRunKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Run ", true);
+            hklmRunKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Run", true);
             if (hklmRunKey != null)
             {
                if (hklmRunKey.GetValue("IntelSBA") != null)
@@ -480,8 +480,10 @@ namespace SbaCustomized
             if (sbaService.Status != ServiceControllerStatus.Stopped)
             {
                fire_ProgressUpdate(0, ProgressMessageType.Verbose, "Stopping SBA Service");
-               // Stop only sends the request and does not wait for the Stopped state.
+               // Waits up to a minute for the Stopped state, so the data files are no longer in
+               // use when they are overwritten.
                sbaService.Stop();
+               sbaService.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromMinutes(1));
             }
 
             Process[] processes = Process.GetProcessesByName("IntelSmallBusinessAdvantage");
