@@ -69,22 +69,27 @@ namespace Intel.SBA.Tests
     }
 
     [Fact]
-    public void LegacyHashIsAcceptedOnceAndUpgraded()
+    public void StoredHashIsSaltedAndUnsaltedOrLegacyHashesAreAcceptedOnceAndUpgraded()
     {
       var credentials = new ServiceCredentials(S("fw"), S("Old1.0pw!"), "q", S("a"));
       string xml = Write(credentials);
-      string current = Base64(S("Old1.0pw!").ComputeSHA256Hash());
+      string unsalted = Base64(S("Old1.0pw!").ComputeSHA256Hash());
 #pragma warning disable 618
       string legacy = Base64(S("Old1.0pw!").ComputeSHA256HashLegacy());
 #pragma warning restore 618
-      Assert.Contains(current, xml);
-      ServiceCredentials old = Read(xml.Replace(current, legacy));
-      Assert.Contains(legacy, Write(old));
-      SecureString password = S("Old1.0pw!");
-      Assert.True(old.IsServicePasswordOK(ref password));
-      string upgraded = Write(old);
-      Assert.Contains(current, upgraded);
-      Assert.DoesNotContain(legacy, upgraded);
+      Assert.DoesNotContain(unsalted, xml);
+      string stored = System.Text.RegularExpressions.Regex.Match(xml, "<_servicePasswordHash>([^<]*)<").Groups[1].Value;
+      Assert.DoesNotContain(stored, Write(new ServiceCredentials(S("fw"), S("Old1.0pw!"), "q", S("a"))));
+      foreach (string older in new[] { unsalted, legacy })
+      {
+        ServiceCredentials old = Read(xml.Replace(stored, older));
+        Assert.Contains(older, Write(old));
+        SecureString password = S("Old1.0pw!");
+        Assert.True(old.IsServicePasswordOK(ref password));
+        string upgraded = Write(old);
+        Assert.DoesNotContain(older, upgraded);
+        Assert.True(Read(upgraded).IsServicePasswordOK(ref password));
+      }
     }
 
     // LockSba names GlobalApplicationInfo, which does not load under Mono (WPF-typed fields),

@@ -154,6 +154,65 @@ namespace Intel.SBA.Common.Unsafe
       return secureHashedPassword;
     }
 
+    // PBKDF2 rounds of ComputeSaltedHash, and its salt length in Base64 characters (16 bytes).
+    private const int SaltedHashIterations = 10000;
+    private const int SaltChars = 24;
+
+    /// <summary>
+    /// Salted PBKDF2 (HMAC-SHA256) hash of the UTF-16 text: 24 Base64 characters of salt followed by
+    /// the 44 Base64 characters of the 32-byte hash. The salt is taken from <paramref name="stored"/>
+    /// when it holds such a hash, so that hash can be checked; otherwise a new random salt is drawn.
+    /// </summary>
+    public static SecureString ComputeSaltedHash(this SecureString input, SecureString stored)
+    {
+      SecureString secureHashedPassword = null;
+      char[] salt = new char[SaltChars];
+      byte[] inputBytes = new byte[input.Length * 2];
+      byte[] computeHashBytes = new byte[0];
+      char[] hashChars = new char[0];
+      IntPtr pstr = IntPtr.Zero;
+
+      RuntimeHelpers.ExecuteCodeWithGuaranteedCleanup(
+              delegate
+              {
+                if (stored != null && stored.Length == SaltChars + 44)
+                {
+                  pstr = Marshal.SecureStringToGlobalAllocUnicode(stored);
+                  Marshal.Copy(pstr, salt, 0, SaltChars);
+                  Marshal.ZeroFreeGlobalAllocUnicode(pstr);
+                  pstr = IntPtr.Zero;
+                }
+                else
+                {
+                  using (RNGCryptoServiceProvider cryptoProvider = new RNGCryptoServiceProvider())
+                  {
+                    byte[] saltBytes = new byte[16];
+                    cryptoProvider.GetBytes(saltBytes);
+                    salt = Convert.ToBase64String(saltBytes).ToCharArray();
+                  }
+                }
+                pstr = Marshal.SecureStringToGlobalAllocUnicode(input);
+                Marshal.Copy(pstr, inputBytes, 0, inputBytes.Length);
+                using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(inputBytes, Encoding.ASCII.GetBytes(salt), SaltedHashIterations, HashAlgorithmName.SHA256))
+                {
+                  computeHashBytes = pbkdf2.GetBytes(32);
+                }
+                hashChars = (new string(salt) + Convert.ToBase64String(computeHashBytes)).ToCharArray();
+                secureHashedPassword = ConvertToSecureString(hashChars);
+              },
+              delegate
+              {
+                Array.Clear(inputBytes, 0, inputBytes.Length);
+                Array.Clear(computeHashBytes, 0, computeHashBytes.Length);
+                Array.Clear(hashChars, 0, hashChars.Length);
+                if (pstr != IntPtr.Zero)
+                {
+                  Marshal.ZeroFreeGlobalAllocUnicode(pstr);
+                }
+              }, null);
+      return secureHashedPassword;
+    }
+
     /// <summary>
     /// Put the secure string onto the untrusted heap temporarily for RSA encryption of data using a public key
     ///

@@ -10,8 +10,10 @@ using Intel.SBA.Utils;
 namespace Intel.SBA.ServiceManager.Common
 {
     /// <summary>
-    /// Keeps only SHA-256 hashes of the service password, recovery answer and vendor passwords; the
-    /// firmware password is kept as given because it is returned by the getter.
+    /// Keeps only salted hashes (ComputeSaltedHash) of the service password, recovery answer and
+    /// vendor passwords; the unsalted SHA-256 hashes of older files are accepted and replaced on
+    /// their first match. The firmware password is kept as given because it is returned by the
+    /// getter.
     /// </summary>
     public class ServiceCredentials : IXmlSerializable
     {
@@ -64,7 +66,7 @@ namespace Intel.SBA.ServiceManager.Common
                                                           LocalizedMessages.GetMessage(
                                                               MessagesId.ServicePasswordTooLong));
                 // The length limit is checked on the plain value before hashing.
-                _servicePasswordHash = value.ComputeSHA256Hash();
+                _servicePasswordHash = value.ComputeSaltedHash(null);
             }
         }
 
@@ -94,7 +96,7 @@ namespace Intel.SBA.ServiceManager.Common
         /// </summary>
         public void AddIsv(string guid, SecureString password)
         {
-            IsvCredentials.Add(guid, password.ComputeSHA256Hash());
+            IsvCredentials.Add(guid, password.ComputeSaltedHash(null));
 
         }
 
@@ -109,7 +111,8 @@ namespace Intel.SBA.ServiceManager.Common
             }
 
             SecureString isvSecureString = IsvCredentials[guid];
-            bool result = isvSecureString.SecureStringEqual(isvPassword.ComputeSHA256Hash());
+            bool result = SecureStringEqualAndFixLegacyHash(isvPassword, ref isvSecureString);
+            IsvCredentials[guid] = isvSecureString;
             return result;
         }
 
@@ -123,7 +126,7 @@ namespace Intel.SBA.ServiceManager.Common
                     throw new ArgumentOutOfRangeException("RemediationAnswer",
                                                           LocalizedMessages.GetMessage(
                                                               MessagesId.RemediationAnswerAnswerTooLong));
-                _remediationAnswerHash = value.ComputeSHA256Hash();
+                _remediationAnswerHash = value.ComputeSaltedHash(null);
             }
         }
 
@@ -133,28 +136,28 @@ namespace Intel.SBA.ServiceManager.Common
         }
 
         /// <summary>
-        /// Checks the current hash first and only then the legacy one. On a legacy match, source is
-        /// replaced with the current hash through ref, so the stored field is upgraded in place and
-        /// the next check matches on the first try. The caller must persist the object for the
-        /// upgrade to survive a restart.
+        /// Checks the salted hash first and only then the unsalted SHA-256 and legacy ones. On such a
+        /// match, source is replaced with a new salted hash through ref, so the stored value is
+        /// upgraded in place and the next check matches on the first try. The caller must persist the
+        /// object for the upgrade to survive a restart.
         /// </summary>
         private static bool SecureStringEqualAndFixLegacyHash(SecureString input, ref SecureString source)
         {
             SbaLogger.Instance.Warning("SecureStringEqualAndFixLegacyHash started");
-            var secureStringHashed = input.ComputeSHA256Hash();
+            var secureStringHashed = input.ComputeSaltedHash(source);
             SbaLogger.Instance.Warning("SecureStringEqualAndFixLegacyHash hash length is " + secureStringHashed.Length);
             bool equal = source.SecureStringEqual(secureStringHashed);
             SbaLogger.Instance.Warning("SecureStringEqualAndFixLegacyHash equal" + equal);
             if (!equal)
             {
                 SbaLogger.Instance.Warning("SecureStringEqualAndFixLegacyHash before SecureStringEqual with legacy");
-                equal = source.SecureStringEqual(input.ComputeSHA256HashLegacy());
+                equal = source.SecureStringEqual(input.ComputeSHA256Hash()) || source.SecureStringEqual(input.ComputeSHA256HashLegacy());
                 SbaLogger.Instance.Warning("SecureStringEqualAndFixLegacyHash legacy equal" + equal);
-                if (equal) //It's an upgrade from 1.0, perform hash upgrade
+                if (equal) //It's an upgrade from an unsalted hash, perform hash upgrade
                 {
-                    SbaLogger.Instance.Info("Password upgraded from 1.0");
+                    SbaLogger.Instance.Info("Password hash upgraded to a salted one");
                     // Assigning the ref parameter rewrites the caller's field, not just the local.
-                    source = secureStringHashed;
+                    source = input.ComputeSaltedHash(null);
                 }
             }
             SbaLogger.Instance.Warning("SecureStringEqualAndFixLegacyHash returning " + equal);
