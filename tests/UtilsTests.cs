@@ -18,6 +18,10 @@ namespace Intel.SBA.Tests
       Assert.Equal(Status.Unauthorized, failed.Status);
       Assert.Contains(Status.Unauthorized.ToString(), failed.Message);
       Assert.Throws<ProvisioningModeException>(() => Status.AdminControlMode.ThrowOnError());
+      // Codes as the service sends them: 0x8009000B follows NullReturnValue, 20491 follows NoAdminRight.
+      Assert.Equal(Status.MaxSupportedSwToMonitorReached, (Status)unchecked((int)0x8009000B));
+      Assert.Equal(Intel.SBA.ServiceManager.Status.MaxSupportedSwToMonitorReached, (Intel.SBA.ServiceManager.Status)unchecked((int)0x8009000B));
+      Assert.Equal(UpdateCommandStatus.SafeModeNotInstalled, (UpdateCommandStatus)20491);
 
       Assert.Equal((int)Status.Unauthorized, new UnauthorizedAccessException().ToIntCommunicationLayerStatus());
       Assert.Equal((int)Status.InvalidOperation, new ServiceNotConfiguredException().ToCommunicationLayerStatus(null));

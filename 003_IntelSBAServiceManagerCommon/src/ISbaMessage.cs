@@ -110,7 +110,7 @@ namespace Intel.SBA.ServiceManager.Common
         Unauthorized = unchecked((int) 0x80090008),
         FailedToAccessWmi = unchecked((int) 0x80090009),
         NullReturnValue = unchecked((int) 0x8009000A),
-        MaxSupportedSwToMonitorReached = 0x7FF6FFF5,
+        MaxSupportedSwToMonitorReached = unchecked((int) 0x8009000B),
         PasswordLock = unchecked((int) 0x8009000C),
         PasswordLockReboot = unchecked((int) 0x8009000D),
         SecurityAnswerLock = unchecked((int) 0x8009000E),

@@ -19,7 +19,7 @@ namespace Intel.SBA.Utils
         ServiceProxyLoadError = 20488,
         BadParameter = 20489,
         NoAdminRight = 20490,
-        SafeModeNotInstalled = 204491,
+        SafeModeNotInstalled = 20491,
         /// <summary>
         /// These values are compared by number, so they must not be renumbered.
         /// </summary>

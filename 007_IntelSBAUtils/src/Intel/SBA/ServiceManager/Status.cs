@@ -21,10 +21,7 @@ namespace Intel.SBA.ServiceManager
         Unauthorized = unchecked((int)0x80090008),
         FailedToAccessWmi = unchecked((int)0x80090009),
         NullReturnValue = unchecked((int)0x8009000A),
-        /// <summary>
-        /// Written in decimal, not in the 0x8009xxxx form of its neighbours.
-        /// </summary>
-        MaxSupportedSwToMonitorReached = 2146893813,
+        MaxSupportedSwToMonitorReached = unchecked((int)0x8009000B),
 
         //FW Wrap
         PasswordLock = unchecked((int)0x8009000C),
