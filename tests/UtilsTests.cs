@@ -108,6 +108,24 @@ namespace Intel.SBA.Tests
       Assert.Equal("hi!", channel.ReadString());
       Assert.Equal(new[] { "second", new string('x', 300) }, channel.Read(2));
       Assert.Equal(string.Empty, channel.ReadString());
+
+      var pipe = new Trickle();
+      new StreamReaderAndWriter(pipe).Write(new[] { "in chunks", "next" });
+      pipe.Position = 0;
+      Assert.Equal(new[] { "in chunks", "next" }, new StreamReaderAndWriter(pipe).Read(2));
+    }
+
+    // Hands over at most five bytes a read, as a pipe may.
+    class Trickle : MemoryStream
+    {
+      public override int Read(byte[] buffer, int offset, int count) { return base.Read(buffer, offset, Math.Min(count, 5)); }
+    }
+
+    [Fact]
+    public void InstallerToolThatWritesMuchIsWaitedForToTheEnd()
+    {
+      var run = System.Threading.Tasks.Task.Run(() => SBA_InstallerHelper.StartProcess("/bin/sh", "-c \"head -c 200000 /dev/zero\""));
+      Assert.True(run.Wait(30000));
     }
 
     [Fact]

@@ -64,7 +64,9 @@ namespace Intel.SBA.Utils
                 StartInfo = processStartInfo
             };
             process.Start();
-            // This blocks until the tool exits. No timeout is set.
+            // The output is drained first, so a tool that writes more than the pipe holds is not
+            // blocked; this blocks until the tool exits. No timeout is set.
+            process.StandardOutput.ReadToEnd();
             process.WaitForExit();
             int exitCode = process.ExitCode;
 

@@ -98,7 +98,15 @@ namespace Intel.SBA.Utils
                 int length = _ioStream.ReadByte() * 256;
                 length += _ioStream.ReadByte();
                 var inBuffer = new byte[length];
-                _ioStream.Read(inBuffer, 0, length);
+                // A pipe may hand the message over in several chunks, so reading goes on until it
+                // is whole; a stream that ends first is a failure.
+                for (int read = 0; read < length; )
+                {
+                    int count = _ioStream.Read(inBuffer, read, length - read);
+                    if (count == 0)
+                        throw new EndOfStreamException();
+                    read += count;
+                }
 
                 return streamEncoding.GetString(inBuffer);
             }
