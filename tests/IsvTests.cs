@@ -43,5 +43,12 @@ namespace Intel.SBA.Tests
       Assert.Equal("There is another application trying to register an application. Try again later.",
         IsvResources.Isv_RegisterApplication_There_is_another_application_trying_to_register_an_application__try_again_later);
     }
+
+    // Windows' trust API is absent here, so the check fails; it must answer false and free its blocks.
+    [Fact]
+    public void TrustCheckAnswersFalseWithoutWindowsTrust()
+    {
+      Assert.False(AuthenticDlls.VerifyFileTrust(typeof(AuthenticDlls).Assembly.Location));
+    }
   }
 }

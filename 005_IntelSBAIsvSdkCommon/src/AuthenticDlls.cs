@@ -78,10 +78,9 @@ namespace Intel.SBA.IsvSdk.Common
                 {
                     case WTD_CHOICE_FILE:
                         {
-                            WINTRUST_FILE_INFO file_info = new WINTRUST_FILE_INFO();
                             // Copies the native file info back so its own GUID pointer can be
                             // released before the block itself.
-                            Marshal.PtrToStructure(this.PFile, file_info);
+                            WINTRUST_FILE_INFO file_info = (WINTRUST_FILE_INFO)Marshal.PtrToStructure(this.PFile, typeof(WINTRUST_FILE_INFO));
                             file_info.Dispose();
                             Marshal.DestroyStructure(this.PFile, typeof(WINTRUST_FILE_INFO));
                             Marshal.FreeHGlobal(this.PFile);
@@ -112,6 +111,7 @@ namespace Intel.SBA.IsvSdk.Common
             }
             IntPtr pgActionID = IntPtr.Zero;
             IntPtr pWinTrustData = IntPtr.Zero;
+            WINTRUST_DATA winTrustData = new WINTRUST_DATA();
             try
             {
                 // Both blocks start as zero so the finally block frees only what was allocated.
@@ -126,7 +126,7 @@ namespace Intel.SBA.IsvSdk.Common
                     CbStruct = (uint)Marshal.SizeOf(typeof(WINTRUST_FILE_INFO))
                 };
 
-                WINTRUST_DATA winTrustData = new WINTRUST_DATA()
+                winTrustData = new WINTRUST_DATA()
                 {
                     CbStruct = (uint)Marshal.SizeOf(typeof(WINTRUST_DATA)),
                     DwProvFlags = WTD_REVOCATION_CHECK_END_CERT | WTD_CACHE_ONLY_URL_RETRIEVAL,
@@ -159,8 +159,9 @@ namespace Intel.SBA.IsvSdk.Common
             }
             finally
             {
-                // Only the action GUID and the WINTRUST_DATA block are freed here; the PFile block
-                // allocated in the initializer is not released.
+                // The PFile block allocated in the initializer, with the path string marshalled
+                // into it, is released by Dispose, then the action GUID and the WINTRUST_DATA block.
+                winTrustData.Dispose();
                 if (IntPtr.Zero != pgActionID)
                 {
                     Marshal.FreeHGlobal(pgActionID);
@@ -241,8 +242,12 @@ namespace Intel.SBA.IsvSdk.Common
                 throw new ArgumentException();
             }
 
-            // The thumbprint compared is that of the signing certificate itself, not its root,
-            // despite the method name.
+            // The signature must hold first. The thumbprint compared is that of the signing
+            // certificate itself, not its root, despite the method name.
+            if (!VerifyFileTrust(fileName))
+            {
+                return false;
+            }
             var certificate = X509Certificate.CreateFromSignedFile(fileName);
             string certThumbrint = certificate.GetCertHashString();
 
