@@ -22,7 +22,7 @@ namespace Intel.SBA.Common.Unsafe
     /// <returns>SecureString containing the created password</returns>
     public static SecureString GenerateRandomStrongPassword(int len)
     {
-      // The provider is never disposed here.
+      // The provider is disposed in the cleanup below.
       RNGCryptoServiceProvider cryptoProvider = new RNGCryptoServiceProvider();
 
       // Allocate a secure string to receive the password bytes
@@ -77,6 +77,7 @@ namespace Intel.SBA.Common.Unsafe
               {
                 // Clear out the bytes from memory
                 Array.Clear(bytes, 0, bytes.Length);
+                cryptoProvider.Dispose();
               }, null);
       // The returned string is left writable, unlike ConvertToSecureString results.
       return password;
@@ -139,6 +140,7 @@ namespace Intel.SBA.Common.Unsafe
                 Array.Clear(inputBytes, 0, inputBytes.Length);
                 Array.Clear(computeHashBytes, 0, computeHashBytes.Length);
                 Array.Clear(base64Chars, 0, base64Chars.Length);
+                sha.Dispose();
                 if (pstr != IntPtr.Zero)
                 {
                   if (legacy)
@@ -240,11 +242,13 @@ namespace Intel.SBA.Common.Unsafe
               {
                 pstr = Marshal.SecureStringToGlobalAllocUnicode(input);
                 Marshal.Copy(pstr, bytes, 0, bytes.Length);
-                RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
-                rsa.ImportParameters(publicKey);
-                // The cleanup still zeros the plaintext bytes and the unmanaged copy when Encrypt
-                // throws, and the exception then propagates.
-                output = rsa.Encrypt(bytes, true);//useOAEP
+                using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
+                {
+                  rsa.ImportParameters(publicKey);
+                  // The cleanup still zeros the plaintext bytes and the unmanaged copy when Encrypt
+                  // throws, and the exception then propagates.
+                  output = rsa.Encrypt(bytes, true);//useOAEP
+                }
               },
               delegate
               {
