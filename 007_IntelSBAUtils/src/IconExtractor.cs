@@ -145,6 +145,12 @@ namespace Intel.SBA.Utils
 
                         //create the icon with the size
                         IntPtr iconFromResource = CreateIconFromResourceEx(resourceData, tempSize, true, 0x00030000, reqWidth, reqWidth, LR_DEFAULTCOLOR);
+                        // FromHandle does not own its handle, so a smaller icon found before is
+                        // destroyed here.
+                        if (bestResIcon != null)
+                        {
+                            DestroyIcon(bestResIcon.Handle);
+                        }
                         bestResIcon = Icon.FromHandle(iconFromResource);
 
                     }
@@ -173,8 +179,10 @@ namespace Intel.SBA.Utils
                 return null;
             }
 
-            Bitmap bitmap = icon.ToBitmap();
-            return ConvertToBitmapImage(bitmap);
+            using (Bitmap bitmap = icon.ToBitmap())
+            {
+                return ConvertToBitmapImage(bitmap);
+            }
         }
 
         public static BitmapImage ConvertToBitmapImage(Bitmap bitmap)
