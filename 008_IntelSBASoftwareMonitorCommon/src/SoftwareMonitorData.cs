@@ -212,8 +212,8 @@ namespace Intel.SBA.SoftwareMonitor.Common
         {
             try
             {
-                // The query is deferred. The items are built when the caller enumerates the
-                // result, not inside this try block.
+                // The items are built here, inside this try block, so a failing query or a
+                // malformed GUID ends in the catch below.
                 var managementObjectCollection = SbaServiceController.ServiceGetInstancesRestarter(IsvSoftwareMonitorTasks.GetInstances);
                 return (from IsvSoftwareMonitorTasks sw in managementObjectCollection
                         select new SoftwareData
@@ -223,7 +223,7 @@ namespace Intel.SBA.SoftwareMonitor.Common
                             ApplicationName = sw.ApplicationName,
                             IsIntelApp = false,
                             Guid = new Guid(sw.Guid)
-                        });
+                        }).ToList();
             }
             catch (Exception)
             {
@@ -316,8 +316,10 @@ namespace Intel.SBA.SoftwareMonitor.Common
             {
                 try
                 {
-                    var serviceController = new ServiceController(serviceName);
-                    return ConvertServiceStatusToSoftwareToMonitorState(serviceController.Status);
+                    using (var serviceController = new ServiceController(serviceName))
+                    {
+                        return ConvertServiceStatusToSoftwareToMonitorState(serviceController.Status);
+                    }
                 }
                 catch
                 {
