@@ -164,6 +164,11 @@ namespace Intel.SBA.EnergySaver.Common
                     dataItem.SleepTime = taskItem.SleepTime;
                     dataItem.WakeTime = taskItem.WakeTime;
                 }
+                else
+                {
+                    // No task for this day: it is shown unselected, under its own day.
+                    dataItem.DayOfWeek = defaultDataItem.DayOfWeek;
+                }
 
                 items.Add(dataItem);
             }
