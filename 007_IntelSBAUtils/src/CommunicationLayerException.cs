@@ -5,6 +5,7 @@ using System.Security.Permissions;
 
 namespace Intel.SBA.Utils
 {
+    [Serializable]
     public class CommunicationLayerException : SBAException
     {
         private readonly Status _status;
@@ -56,6 +57,14 @@ namespace Intel.SBA.Utils
         protected CommunicationLayerException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
+            this._status = (Status)info.GetInt32("Status");
 		}
+
+        [SecurityPermission(SecurityAction.Demand, SerializationFormatter = true)]
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Status", (int)this._status);
+        }
     }
 }
