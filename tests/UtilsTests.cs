@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using System.Xml.Serialization;
 using Intel.SBA.ServiceManager.Common;
 using Intel.SBA.Utils;
@@ -122,10 +123,11 @@ namespace Intel.SBA.Tests
     }
 
     [Fact]
-    public void InstallerToolThatWritesMuchIsWaitedForToTheEnd()
+    public async Task InstallerToolThatWritesMuchIsWaitedForToTheEnd()
     {
-      var run = System.Threading.Tasks.Task.Run(() => SBA_InstallerHelper.StartProcess("/bin/sh", "-c \"head -c 200000 /dev/zero\""));
-      Assert.True(run.Wait(30000));
+      var run = Task.Run(() => SBA_InstallerHelper.StartProcess("/bin/sh", "-c \"head -c 200000 /dev/zero\""));
+      Assert.Same(run, await Task.WhenAny(run, Task.Delay(30000)));
+      await run;
     }
 
     [Fact]
