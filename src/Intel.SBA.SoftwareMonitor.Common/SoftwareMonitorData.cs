@@ -354,7 +354,7 @@ namespace Intel.SBA.SoftwareMonitor.Common
                 if (i == nThreads)// no thread of the process is running or waiting.
                 {
                     var thState = process.Threads[nThreads - 1].ThreadState;
-                    return ConvertServiceStatusToSoftwareToMonitorState(thState);
+                    return ConvertThreadStateToSoftwareToMonitorState(thState);
                 }
                 else 
                 {
@@ -390,7 +390,7 @@ namespace Intel.SBA.SoftwareMonitor.Common
         /// </summary>
         /// <param name="threadState">ThreadState of the thread.</param>
         /// <returns>SBA representation of the thread state.</returns>
-        private static SoftwareState ConvertServiceStatusToSoftwareToMonitorState(ThreadState threadState)
+        private static SoftwareState ConvertThreadStateToSoftwareToMonitorState(ThreadState threadState)
         {
             switch (threadState)
             {
