@@ -305,8 +305,7 @@ namespace Intel.SBA.SoftwareMonitor.Common
                 var processes = Process.GetProcessesByName(processName);
                 // Only the first process with this name is examined, even when several share it.
                 // No match gives Unavailable.
-                var state = processes.Length > 0 ? AnalyzeProcessStateAccordingToItsThreads(processes[0]) : SoftwareState.Unavailable;
-                    return state;
+                return processes.Length > 0 ? AnalyzeProcessStateAccordingToItsThreads(processes[0]) : SoftwareState.Unavailable;
             }
         }
 
@@ -353,8 +352,7 @@ namespace Intel.SBA.SoftwareMonitor.Common
                 // Transition give SoftwareState.Transition.
                 if (i == nThreads)// no thread of the process is running or waiting.
                 {
-                    var thState = process.Threads[nThreads - 1].ThreadState;
-                    return ConvertThreadStateToSoftwareToMonitorState(thState);
+                    return ConvertThreadStateToSoftwareToMonitorState(process.Threads[nThreads - 1].ThreadState);
                 }
                 else 
                 {
