@@ -190,10 +190,10 @@ namespace Intel.SBA.EnergySaver.Common
 
             // One identifier is shared by every task sent in this save, so the service receives
             // them under a single submission.
-            string subscriptionID = System.Guid.NewGuid().ToString();
+            string submissionID = System.Guid.NewGuid().ToString();
             foreach (var itemToSave in itemsToSave)
             {
-                EnergySaverImpl.ScheduleTask(itemToSave, subscriptionID);
+                EnergySaverImpl.ScheduleTask(itemToSave, submissionID);
             }
         }
     }
