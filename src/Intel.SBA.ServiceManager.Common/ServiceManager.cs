@@ -75,7 +75,7 @@ namespace Intel.SBA.ServiceManager.Common
 		{
 			// This status is returned unchanged if the delegate never assigns it. Callers then see
 			// this failure code instead of a success value.
-			int status = -2146893806;
+			int status = (int)IsvStatus.Failed;
 			SbaServiceController.ServiceRestarter(() =>
 				{
 					status = WMI.ServiceManager.UnregisterIsvApplication(appGuidPass);
@@ -86,9 +86,8 @@ namespace Intel.SBA.ServiceManager.Common
 		public IsvStatus RegisterIsvApplication(SecureString servicePassword, string appRegistrationRequest, out string applicationRegistrationInfo)
 		{
 			string isvRegistrationInfo = null;
-			// unchecked is needed because the negative literal is cast to the enum type. It is the
-			// same default as in UnregisterIsvApplication.
-			var status = unchecked((IsvStatus)(-2146893806));
+			// Failed is the same default as in UnregisterIsvApplication.
+			var status = IsvStatus.Failed;
 			SbaServiceController.ServiceRestarter(() =>
 				{
 					// The SecureString is turned into a plain char array for the WMI call, so the
