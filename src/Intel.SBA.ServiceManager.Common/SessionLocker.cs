@@ -248,7 +248,7 @@ namespace Intel.SBA.ServiceManager.Common
                 catch (SBASessionLockedException exception)
                 {                    
                     if((int)exception.EventId == (int)MessagesId.MessagePasswordLockReboot 
-                        || (int)exception.EventId == 159)
+                        || (int)exception.EventId == (int)MessagesId.MessageSecurityAnswerReboot)
                     CloseSession();
                 }
         }
