@@ -247,8 +247,8 @@ namespace Intel.SBA.ServiceManager.Common
                 }
                 catch (SBASessionLockedException exception)
                 {                    
-                    if((int)exception.EventId == (int)MessagesId.MessagePasswordLockReboot 
-                        || (int)exception.EventId == (int)MessagesId.MessageSecurityAnswerReboot)
+                    if(exception.EventId == MessagesId.MessagePasswordLockReboot 
+                        || exception.EventId == MessagesId.MessageSecurityAnswerReboot)
                     CloseSession();
                 }
         }
