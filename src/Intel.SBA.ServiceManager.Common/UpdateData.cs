@@ -24,8 +24,7 @@ namespace Intel.SBA.ServiceManager.Common
 
         public UpdateData()
         {
-            DateTime date = DateTime.MinValue;
-            LastCheckForUpdate = date.ToString(CultureInfo.InvariantCulture);
+            LastCheckForUpdate = DateTime.MinValue.ToString(CultureInfo.InvariantCulture);
             UpdateAvailable = false;
             AutoUpdateEnableByAcceptingLicense = false;
         }
