@@ -45,21 +45,21 @@ namespace Intel.SBA.IsvSdk.Common
         private static bool GetIsvDllPath(out string IsvPath)
         {
 
-            var commonFiles = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+            var programFiles = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
 
-            string common1 = commonFiles + "\\Intel\\Intel(R) Small Business Advantage\\UI\\Intel.SBA.IsvSdk.dll";
-            if (System.IO.File.Exists(common1))
+            string isvDllPath = programFiles + "\\Intel\\Intel(R) Small Business Advantage\\UI\\Intel.SBA.IsvSdk.dll";
+            if (System.IO.File.Exists(isvDllPath))
             {
-                IsvPath = common1;
+                IsvPath = isvDllPath;
                 return true;
 
             }
             // Falls back to the 32-bit Program Files folder; Replace only acts when the path
             // contains that exact text.
-            common1 = common1.Replace("Program Files", "Program Files (x86)");
-            if (System.IO.File.Exists(common1))
+            isvDllPath = isvDllPath.Replace("Program Files", "Program Files (x86)");
+            if (System.IO.File.Exists(isvDllPath))
             {
-                IsvPath = common1;
+                IsvPath = isvDllPath;
                 return true;
             }
             IsvPath = string.Empty;
