@@ -90,9 +90,9 @@ namespace Intel.SBA.IsvSdk.Common
                 MethodInfo mi = loadedClassType.GetMethod(methodName, TypeArray);
                 // The target type needs a public parameterless constructor; a new instance is made
                 // for every call.
-                object myClass = loadedClassType.GetConstructor(Type.EmptyTypes).Invoke(null);
+                object instance = loadedClassType.GetConstructor(Type.EmptyTypes).Invoke(null);
 
-                returnData = mi.Invoke(myClass, methodParams);
+                returnData = mi.Invoke(instance, methodParams);
             }
             catch (TargetInvocationException  tiExp)
             {
