@@ -158,7 +158,7 @@ namespace Intel.Cyrator.SignatureValidation
     }
 
     /// <summary>
-    /// Field order and widths mirror the native structure, as in AuthenticDlls (part 005).
+    /// Field order and widths mirror the native structure, as in AuthenticDlls.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     struct WINTRUST_DATA
