@@ -175,7 +175,7 @@ namespace SbaCustomized
             try
             {
                 SbaInstall si = new SbaInstall();
-                string TempSbaImagesPath = "C:\\programdata\\Intel\\IntelSBAImages";
+                string sbaImagesPath = "C:\\programdata\\Intel\\IntelSBAImages";
                 installer_ProgressUpdate(this, new ProgressUpdateArgs(0, ProgressMessageType.Info, "Starting"));
                 CheckFolders();
                 string tempPath = SbaInstall.CreateTempFolder();
@@ -208,9 +208,9 @@ namespace SbaCustomized
 
                     // Stock images come from a fixed machine-wide folder and are included only if
                     // it exists, with no warning otherwise.
-                    if (Directory.Exists(TempSbaImagesPath))
+                    if (Directory.Exists(sbaImagesPath))
                     {
-                        CopyFilesWithOverWrite(TempSbaImagesPath, tempPath + Path.DirectorySeparatorChar + "IntelSBAImages");
+                        CopyFilesWithOverWrite(sbaImagesPath, tempPath + Path.DirectorySeparatorChar + "IntelSBAImages");
                     }
                     // Custom files taken from the live data folder need the product stopped and
                     // the folder's ACLs cleared before they can be read. The match is
