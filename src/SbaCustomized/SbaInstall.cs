@@ -638,12 +638,12 @@ namespace SbaCustomized
       /// </summary>
       private static void ExecuteProcessAsAdmin(String processName, String processArgs)
       {
-         Process procExtractAdmin = new Process();
-         procExtractAdmin.StartInfo = new ProcessStartInfo(processName, processArgs);
-         procExtractAdmin.StartInfo.UseShellExecute = true;
-         procExtractAdmin.StartInfo.Verb = "runas";
-         procExtractAdmin.Start();
-         procExtractAdmin.WaitForExit();
+         Process procAsAdmin = new Process();
+         procAsAdmin.StartInfo = new ProcessStartInfo(processName, processArgs);
+         procAsAdmin.StartInfo.UseShellExecute = true;
+         procAsAdmin.StartInfo.Verb = "runas";
+         procAsAdmin.Start();
+         procAsAdmin.WaitForExit();
       }
 
 
