@@ -698,9 +698,9 @@ namespace SbaCustomized
       /// Attributes are cleared on every level first, because Delete(true) fails on read-only
       /// files. A missing folder is ignored.
       /// </summary>
-      public void DeleteRecursive(String TempFolder)
+      public void DeleteRecursive(String folder)
       {
-         DirectoryInfo tempInfo = new DirectoryInfo(TempFolder);
+         DirectoryInfo tempInfo = new DirectoryInfo(folder);
          if (tempInfo.Exists)
          {
             foreach (FileInfo fInfo in tempInfo.GetFiles())
