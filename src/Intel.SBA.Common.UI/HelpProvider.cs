@@ -22,7 +22,7 @@ namespace Intel.SBA.Common.UI
         /// order. The result is the base directory, then Documentation, then the culture folder,
         /// then a separator.
         /// </summary>
-        private static string CultureInfos = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory) + ChmPathLocation + LocalCulture + Path.DirectorySeparatorChar;
+        private static string ChmFolder = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory) + ChmPathLocation + LocalCulture + Path.DirectorySeparatorChar;
         public static readonly DependencyProperty ChmFileProperty = DependencyProperty.RegisterAttached("ChmFile", typeof(string), typeof(HelpProvider));
         public static readonly DependencyProperty IdProperty = DependencyProperty.RegisterAttached("Id", typeof(uint), typeof(HelpProvider));
 
@@ -46,7 +46,7 @@ namespace Intel.SBA.Common.UI
 
         private static void Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            HelpMessage.HtmlHelp_HelpContext(0, CultureInfos + GetChmFile(sender as FrameworkElement), GetId(sender as FrameworkElement));
+            HelpMessage.HtmlHelp_HelpContext(0, ChmFolder + GetChmFile(sender as FrameworkElement), GetId(sender as FrameworkElement));
         }
 
         public static string GetChmFile(DependencyObject obj)
