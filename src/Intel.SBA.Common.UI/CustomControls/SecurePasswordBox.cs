@@ -158,7 +158,7 @@ namespace Intel.SBA.Common.UI.CustomControls
                     protectedPasswordBox.GetBindingExpression(PasswordProperty);
                 // Equal lengths mean no characters were added or removed. The length is measured
                 // before Password is edited below.
-                bool textIsBound = inputValue != null && inputValue.Length == protectedPasswordBox.Password.Length;
+                bool lengthIsUnchanged = inputValue != null && inputValue.Length == protectedPasswordBox.Password.Length;
                 // Characters that were selected are replaced by the edit, so they are removed
                 // first at the selection start.
                 for (int i = 0; i < protectedPasswordBox.selectionLength; i++)
@@ -205,7 +205,7 @@ namespace Intel.SBA.Common.UI.CustomControls
                 }
                 // Raises Text's changed callback by hand with the masked string, because the value
                 // did not change length.
-                if (textIsBound)
+                if (lengthIsUnchanged)
                 {
                     TextProperty.GetMetadata(protectedPasswordBox).PropertyChangedCallback(
                         protectedPasswordBox,
