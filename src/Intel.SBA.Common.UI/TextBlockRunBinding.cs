@@ -68,16 +68,16 @@ namespace Intel.SBA.Common.UI
 
                                           onWatchedChanged = (propertyChangedSender, propertyChangedArgs) =>
                                                                              {
-                                                                                 string[] tempProperties = ((string)e.NewValue).Split('.');
+                                                                                 string[] pathSegments = ((string)e.NewValue).Split('.');
                                                                                  // Only a change to the property named by the last
                                                                                  // path segment, or to all properties (a null or empty
                                                                                  // name), updates the text.
-                                                                                 if (string.IsNullOrEmpty(propertyChangedArgs.PropertyName) || propertyChangedArgs.PropertyName.Equals(tempProperties[tempProperties.Length - 1]))
+                                                                                 if (string.IsNullOrEmpty(propertyChangedArgs.PropertyName) || propertyChangedArgs.PropertyName.Equals(pathSegments[pathSegments.Length - 1]))
                                                                                  {
                                                                                      // Re-reads just that property from the sender, so
                                                                                      // the list's last entry is its new value.
-                                                                                     var tempProperties2 = GetValue(propertyChangedSender, tempProperties[tempProperties.Length - 1]);
-                                                                                     object value = tempProperties2[tempProperties2.Count - 1];
+                                                                                     var senderValues = GetValue(propertyChangedSender, pathSegments[pathSegments.Length - 1]);
+                                                                                     object value = senderValues[senderValues.Count - 1];
 
                                                                                      // The write is queued on the Run's dispatcher rather
                                                                                      // than done inline, whatever thread raised the event.
