@@ -81,8 +81,7 @@ namespace Intel.SBA.Common.UI.Controls
             {
                 // Integer division on zero-based pages: 9 items give 0, 10 give 1, 27 give 2. For
                 // 0 items, -1 / 9 truncates to 0, so an empty list still has page 0.
-                int last_page_value = (NumElements - 1) / NUM_PER_PAGE; ;
-                return last_page_value;
+                return (NumElements - 1) / NUM_PER_PAGE;
             }
         }
 
