@@ -214,15 +214,15 @@ namespace Intel.SBA.Common.UI.Controls
         /// </summary>
         private void NumNavButtonClick(Object sender, RoutedEventArgs e)
         {
-            Button b = sender as Button;
-            string s = null;
-            if(b == null)
-                s = "1";
+            Button button = sender as Button;
+            string buttonText = null;
+            if(button == null)
+                buttonText = "1";
             else
-                s = b.Content as string;
-            if (s == null)
-                s = "1";
-            int buttonNum = int.Parse(s);
+                buttonText = button.Content as string;
+            if (buttonText == null)
+                buttonText = "1";
+            int buttonNum = int.Parse(buttonText);
 
             // Labels are 1-based and pages zero-based, so "5" selects page 4; coercion clamps
             // anything past the last page.
