@@ -208,8 +208,8 @@ namespace Intel.SBA.Common.UI
         private void CheckTimer(object sender)
         {
             // The idle value is compared with Idletime, so it is treated as milliseconds.
-            uint t = Win32.GetIdleTime();
-            if (t >= Idletime)
+            uint idle = Win32.GetIdleTime();
+            if (idle >= Idletime)
             {
                 // The timer rests until the next login starts it again.
                 _aTimer.Change(Timeout.Infinite, Timeout.Infinite);
@@ -217,9 +217,9 @@ namespace Intel.SBA.Common.UI
             }
             else
             {
-                // Here t < Idletime, so the due time stays positive. For example, 120000 ms idle
+                // Here idle < Idletime, so the due time stays positive. For example, 120000 ms idle
                 // means the next check comes in 300000 - 120000 = 180000 ms.
-                _aTimer.Change(Idletime - t, Idletime);         
+                _aTimer.Change(Idletime - idle, Idletime);         
             }
         }
 
