@@ -13,7 +13,7 @@ namespace Intel.SBA.Common.UI.Theme
 
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            R = (byte)150;
+            R = 150;
             return R;
         }
     }
@@ -24,7 +24,7 @@ namespace Intel.SBA.Common.UI.Theme
 
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            G = (byte)30;
+            G = 30;
             return G;
         }
     }
@@ -35,7 +35,7 @@ namespace Intel.SBA.Common.UI.Theme
 
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            B = (byte) 31;
+            B = 31;
             return B;
         }
     }
