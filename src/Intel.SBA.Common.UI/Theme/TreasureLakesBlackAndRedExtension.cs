@@ -46,12 +46,10 @@ namespace Intel.SBA.Common.UI.Theme
         {
             // Opaque color built from the shared channels. Once all three channels have run, this
             // gives A=255, R=150, G=30, B=31.
-            Color color = new Color { A = 255,
-                                      R = BlackAndRedRExtension.R,
-                                      G = BlackAndRedGExtension.G,
-                                      B = BlackAndRedBExtension.B };
-
-            return color;
+            return new Color { A = 255,
+                               R = BlackAndRedRExtension.R,
+                               G = BlackAndRedGExtension.G,
+                               B = BlackAndRedBExtension.B };
         }
     }
 
@@ -60,15 +58,13 @@ namespace Intel.SBA.Common.UI.Theme
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
             // Same channels at alpha 153, which is 153/255 = 60% opacity.
-            Color color = new Color
+            return new Color
             {
                 A = 153,
                 R = BlackAndRedRExtension.R,
                 G = BlackAndRedGExtension.G,
                 B = BlackAndRedBExtension.B
             };
-
-            return color;
         }
     }
 }

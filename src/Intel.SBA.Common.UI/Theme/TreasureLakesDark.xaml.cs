@@ -115,14 +115,13 @@ namespace Intel.SBA.Common.UI.Theme
     {
         public override object ProvideValue(System.IServiceProvider serviceProvider)
         {
-            var color = new System.Windows.Media.Color
+            return new System.Windows.Media.Color
             {
                 A = 255,
                 R = DarkRExtension.R,
                 G = DarkGExtension.G,
                 B = DarkBExtension.B
             };
-            return color;
         }
     }
     public class DarkColorAlphaExtension : System.Windows.Markup.MarkupExtension
@@ -130,14 +129,13 @@ namespace Intel.SBA.Common.UI.Theme
         public override object ProvideValue(System.IServiceProvider serviceProvider)
         {
             // Alpha 153 gives 60% opacity (153 / 255 = 0.6).
-            var color = new System.Windows.Media.Color
+            return new System.Windows.Media.Color
             {
                 A = 153,
                 R = DarkRExtension.R,
                 G = DarkGExtension.G,
                 B = DarkBExtension.B
             };
-            return color;
         }
     }
 }

@@ -119,14 +119,13 @@ namespace Intel.SBA.Common.UI.Theme
         {
             // Reads the static channels, so LightR, LightG and LightB must be evaluated first.
             // Otherwise each channel is still 0.
-            var color = new System.Windows.Media.Color
+            return new System.Windows.Media.Color
             {
                 A = 255,
                 R = LightRExtension.R,
                 G = LightGExtension.G,
                 B = LightBExtension.B
             };
-            return color;
         }
     }
     public class LightColorAlphaExtension : System.Windows.Markup.MarkupExtension
@@ -135,14 +134,13 @@ namespace Intel.SBA.Common.UI.Theme
         {
             // Alpha 153 gives 60% opacity (153 / 255 = 0.6). The channels must already be set, as
             // in LightColorExtension.
-            var color = new System.Windows.Media.Color
+            return new System.Windows.Media.Color
             {
                 A = 153,
                 R = LightRExtension.R,
                 G = LightGExtension.G,
                 B = LightBExtension.B
             };
-            return color;
         }
     }
 }
