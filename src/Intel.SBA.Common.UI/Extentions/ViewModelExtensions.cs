@@ -13,8 +13,7 @@ namespace Intel.SBA.Common.UI.Extentions
             // Builds a pack-style relative URI. For example, "Images/a.png" becomes "/<assembly
             // short name>;component/Images/a.png".
             string FilePath = string.Format("/{0};component/{1}", assemblyName.GetName().Name, resourcePath);
-            BitmapImage image = new BitmapImage(new Uri(FilePath, UriKind.Relative));
-            return image;
+            return new BitmapImage(new Uri(FilePath, UriKind.Relative));
         }
     }
 }
