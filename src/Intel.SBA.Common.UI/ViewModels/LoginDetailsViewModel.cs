@@ -79,10 +79,9 @@ namespace Intel.SBA.Common.UI.ViewModels
                     try
                     {
                         var manager = new Intel.SBA.ServiceManager.Common.ServiceManager();
-                        bool pwdOk = manager.IsServicePasswordOk(Password);
                         // A wrong password keeps the dialog open, shows the error text and writes
                         // a support log entry.
-                        if (!pwdOk)
+                        if (!manager.IsServicePasswordOk(Password))
                         {
                             ErrorString = Resources.LoginDetailsViewModel_OkCommand_InvalidPassword;
                             ErrorVisable = true;
