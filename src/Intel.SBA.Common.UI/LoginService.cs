@@ -101,14 +101,12 @@ namespace Intel.SBA.Common.UI
                 return false;
             }
 
-            bool isServiceConfigured;
             // check if service is configured
             try
             {
-                isServiceConfigured = CheckServiceConfigured();
                 // If the service is not configured, the method returns without a message box. Only
                 // an exception shows the error.
-                if (isServiceConfigured == false)
+                if (CheckServiceConfigured() == false)
                 {
                     _password = null;
                     return false;
