@@ -18,25 +18,25 @@ namespace Intel.SBA.Utils
         /// <summary>
         /// Initializes a new instance of the <see cref="ServiceNotConfiguredException"/> class.
         /// </summary>
-        /// <param name="s">
+        /// <param name="message">
         /// A string specifying the reason for throwing this exception
         /// </param>
-        public ServiceNotConfiguredException(string s)
-            : base(s)
+        public ServiceNotConfiguredException(string message)
+            : base(message)
         {
         }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ServiceNotConfiguredException"/> class.
         /// </summary>
-        /// <param name="s">
+        /// <param name="message">
         /// error message specifying the reason for exception
         /// </param>
         /// <param name="innerException">
         /// inner exception 
         /// </param>
-        public ServiceNotConfiguredException(string s, System.Exception innerException)
-            : base(s, innerException)
+        public ServiceNotConfiguredException(string message, System.Exception innerException)
+            : base(message, innerException)
         {
         }
 
