@@ -30,10 +30,10 @@ namespace Intel.SBA.Common.Contracts
         {
             var assembly = GetType().Assembly;
 
-            var productAttribute = ReflectionHelper.GetCustomAttribute<AssemblyCompanyAttribute>(assembly);
+            var companyAttribute = ReflectionHelper.GetCustomAttribute<AssemblyCompanyAttribute>(assembly);
 
-            if (productAttribute != null)
-                Company = productAttribute.Company;
+            if (companyAttribute != null)
+                Company = companyAttribute.Company;
         }
 
         public String ApplicationName { get; set; }
