@@ -321,8 +321,7 @@ namespace Intel.SBA.Common.Contracts
             // and the call from causing a null call.
             var handler = PropertyChanged;
             if (handler == null) return;
-            var v = new PropertyChangedEventArgs(propertyName);
-            handler(this, v);
+            handler(this, new PropertyChangedEventArgs(propertyName));
         }
 
         #endregion
