@@ -71,8 +71,7 @@ namespace Intel.SBA.Common
         {
             get
             { 
-                string str = AppDomain.CurrentDomain.BaseDirectory;
-                return str;
+                return AppDomain.CurrentDomain.BaseDirectory;
             }
         }
 
