@@ -225,8 +225,7 @@ namespace Intel.SBA.Common.Configuration
                     {
                         try
                         {
-                            var info = fileInfo;
-                            UiApplicationsData baseUiApplicationsData = UiApplicationsData.Load(info.FullName, XmlFileSecurity.None, !LoadDefaultFile);
+                            UiApplicationsData baseUiApplicationsData = UiApplicationsData.Load(fileInfo.FullName, XmlFileSecurity.None, !LoadDefaultFile);
                             if (baseUiApplicationsData.Applications != null && baseUiApplicationsData.Applications.Count > 0)
                             {
                                 _allNonIntelApps.AddRange(baseUiApplicationsData.Applications);
