@@ -34,7 +34,7 @@ namespace Intel.SBA.Common.Configuration
         private BitmapImage _trayIconErrorImage;
         private string _trayIconErrorOriginalString;
         
-        private BitmapImage _eomLogoImage;
+        private BitmapImage _oemLogoImage;
         private string _oemLogoOriginalString;
         
         private BitmapImage _resellerLogoImage;
@@ -364,19 +364,19 @@ namespace Intel.SBA.Common.Configuration
         {
             get
             {
-                return _eomLogoImage;
+                return _oemLogoImage;
             }
             // Setting the image also records its source URI so the path is what gets serialized;
             // null clears both.
             set
             {
-                _eomLogoImage = value;
+                _oemLogoImage = value;
 
                 _oemLogoOriginalString = null;
-                if (_eomLogoImage != null)
+                if (_oemLogoImage != null)
                 {
                     // Throws if the image was built without a UriSource.
-                    _oemLogoOriginalString = _eomLogoImage.UriSource.ToString();
+                    _oemLogoOriginalString = _oemLogoImage.UriSource.ToString();
                 }
             }
         }
@@ -399,18 +399,18 @@ namespace Intel.SBA.Common.Configuration
                     {
                         // RelativeOrAbsolute is tried first, so relative paths are accepted here,
                         // unlike the icons; failures are not logged.
-                        _eomLogoImage = new BitmapImage(new Uri(_oemLogoOriginalString, UriKind.RelativeOrAbsolute));
+                        _oemLogoImage = new BitmapImage(new Uri(_oemLogoOriginalString, UriKind.RelativeOrAbsolute));
                     }
                     catch
                     {
                         try
                         {
                             // Retried as absolute only when the first attempt threw.
-                            _eomLogoImage = new BitmapImage(new Uri(_oemLogoOriginalString, UriKind.Absolute));
+                            _oemLogoImage = new BitmapImage(new Uri(_oemLogoOriginalString, UriKind.Absolute));
                         }
                         catch
                         {
-                            _eomLogoImage = null;
+                            _oemLogoImage = null;
                         }
                     }
                 }
