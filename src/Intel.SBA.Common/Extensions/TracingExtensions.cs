@@ -53,10 +53,10 @@ namespace Intel.SBA.Common.Extensions
             if (start >= 0 && end > start)
                 method = method.Substring(start + 1, end - start - 1);
 
-            var chronicDetail = message != null
+            var timingMessage = message != null
                                     ? String.Format("[{0}ms]    {3}:{1}.{2}", sw.ElapsedMilliseconds, className, method, message)
                                     : String.Format("[{0}ms]    {1}.{2}", sw.ElapsedMilliseconds, className, method);
-            action.Out(chronicDetail);
+            action.Out(timingMessage);
         }
     }
 }
