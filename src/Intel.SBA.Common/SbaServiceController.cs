@@ -52,12 +52,12 @@ namespace Intel.SBA.Common
                 controller.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromMinutes(timeoutInMinutes));
                 return true;
             }
-            catch (Exception ego)
+            catch (Exception ex)
             {
                 var srcName = LocalizedMessages.GetMessage(NonLocalizedMessagesId.ServiceEventLogName);
                 EventLog.WriteEntry(
                     srcName,
-                    ego.Message,
+                    ex.Message,
                     EventLogEntryType.Warning,
                     (int)MessagesId.Info);
             }
@@ -110,12 +110,12 @@ namespace Intel.SBA.Common
                 controller.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(timeoutInSeconds));
                 return true;
             }
-            catch (Exception ego)
+            catch (Exception ex)
             {
                 var srcName = LocalizedMessages.GetMessage(NonLocalizedMessagesId.ServiceEventLogName);
                 EventLog.WriteEntry(
                     srcName,
-                    ego.Message,
+                    ex.Message,
                     EventLogEntryType.Warning,
                     (int)MessagesId.Info);
             }
