@@ -62,16 +62,16 @@ namespace Intel.SBA.Common.Configuration
             {
                 try
                 {
-                    string localizedpath = LocalizedMessages.Culture.Name;
+                    string cultureName = LocalizedMessages.Culture.Name;
                     // Falls back to en-US when the current culture has no file. The en-US file
                     // itself is not checked for existence here.
                     if (!File.Exists(FileNamePrefix + "." + LocalizedMessages.Culture.Name + ".xml"))
                     {
-                        localizedpath = "en-US";
+                        cultureName = "en-US";
                     }
                     // The file must be signed. Any status other than OK or NewFileCreated is
                     // treated as a failure below.
-                    _hybridSettingsData = Load(FileNamePrefix + "." + localizedpath + ".xml", XmlFileSecurity.Signed);
+                    _hybridSettingsData = Load(FileNamePrefix + "." + cultureName + ".xml", XmlFileSecurity.Signed);
 
                     if (_hybridSettingsData.FileLoadStatus != ConfigurationFileLoadStatus.OK && _hybridSettingsData.FileLoadStatus != ConfigurationFileLoadStatus.NewFileCreated)
                     {
