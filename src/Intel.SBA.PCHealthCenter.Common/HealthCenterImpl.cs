@@ -84,7 +84,7 @@ namespace Intel.SBA.PCHealthCenter.Common
         {
             // The call is wrapped so the service restarter can retry it after restarting the
             // service. A selected task keeps its interval, while an unselected one sends 0.
-            Action restore = () =>
+            Action scheduleTask = () =>
             {
                 ((Status)HealthCenter.ScheduleTask((int) task.DayOfWeek, task.ExecutionCommandPath,
 		                                  task.ExecutionCommandArguments,
@@ -94,7 +94,7 @@ namespace Intel.SBA.PCHealthCenter.Common
 		                                  (int) task.TaskType, task.TimeOfDay.Hours)).ThrowOnError();
             };
 
-            SbaServiceController.ServiceRestarter(restore);
+            SbaServiceController.ServiceRestarter(scheduleTask);
         }
 
         public static bool IsTaskEnabled(string name, TaskType taskType)
