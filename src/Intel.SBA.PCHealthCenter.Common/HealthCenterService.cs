@@ -263,9 +263,9 @@ namespace Intel.SBA.PCHealthCenter.Common
                 {
                     // This variable is true when the task is NOT enabled on this machine, and such
                     // tasks are marked Unsupported.
-                    bool enabled = !HealthCenterImpl.IsTaskEnabled(healthCenterTask.Name, healthCenterTask.TaskType);
+                    bool notEnabled = !HealthCenterImpl.IsTaskEnabled(healthCenterTask.Name, healthCenterTask.TaskType);
 
-                    healthCenterTask.Status = (healthCenterTask.Status == TaskStatus.Unsupported) || enabled ? TaskStatus.Unsupported : TaskStatus.NotConfigured;
+                    healthCenterTask.Status = (healthCenterTask.Status == TaskStatus.Unsupported) || notEnabled ? TaskStatus.Unsupported : TaskStatus.NotConfigured;
                     healthCenterTask.IsSelected = windowsUpdateEnabled && (healthCenterTask.Status != TaskStatus.Unsupported) && healthCenterTask.IsTaskRecommended;
 
                     //Update the run interval as old ones are out of date
