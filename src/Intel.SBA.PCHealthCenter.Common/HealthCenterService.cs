@@ -255,8 +255,8 @@ namespace Intel.SBA.PCHealthCenter.Common
 
                 TaskStatus windowsUpdateStatus = healthCenterImpl.GetConfigurationStatus();
 
-                // determine if any windows updates are set
-                bool windowsUpdateEnabled = windowsUpdateStatus == TaskStatus.None || onlyDefaults ? true : windowsUpdateDisabled;
+                // determine if nothing is configured yet, so the defaults apply
+                bool notConfigured = windowsUpdateStatus == TaskStatus.None || onlyDefaults ? true : windowsUpdateDisabled;
 
                 // set the IsSelected and status for each task
                 foreach (HealthCenterConfigurationItem healthCenterTask in tasksData)
@@ -266,7 +266,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                     bool notEnabled = !HealthCenterImpl.IsTaskEnabled(healthCenterTask.Name, healthCenterTask.TaskType);
 
                     healthCenterTask.Status = (healthCenterTask.Status == TaskStatus.Unsupported) || notEnabled ? TaskStatus.Unsupported : TaskStatus.NotConfigured;
-                    healthCenterTask.IsSelected = windowsUpdateEnabled && (healthCenterTask.Status != TaskStatus.Unsupported) && healthCenterTask.IsTaskRecommended;
+                    healthCenterTask.IsSelected = notConfigured && (healthCenterTask.Status != TaskStatus.Unsupported) && healthCenterTask.IsTaskRecommended;
 
                     //Update the run interval as old ones are out of date
                     healthCenterTask.RunInterval = healthCenterTask.RecommendedRunInterval;
@@ -285,7 +285,7 @@ namespace Intel.SBA.PCHealthCenter.Common
 
                 // Treated as unconfigured, so the default schedule of Sunday at 02:00 stays in
                 // place.
-                if (windowsUpdateEnabled)
+                if (notConfigured)
                 {
                     configuration.IsConfigured = false;
                 }
