@@ -41,13 +41,13 @@ namespace Intel.SBA.PCHealthCenter.Common
                     DateTime lastTimeTaskRun = DateTime.MinValue;
 
                     // Check for LastInstallationSuccessDate
-                    if (_automaticUpdates.Results.LastInstallationSuccessDate != null && ((object)_automaticUpdates.Results.LastInstallationSuccessDate).GetType() == typeof(DateTime))
+                    if (_automaticUpdates.Results.LastInstallationSuccessDate != null && _automaticUpdates.Results.LastInstallationSuccessDate.GetType() == typeof(DateTime))
                     {
                         lastTimeTaskRun = (DateTime)_automaticUpdates.Results.LastInstallationSuccessDate;
                     }
                     
                     // Check for LastSearchSuccessDate
-                    if (_automaticUpdates.Results.LastSearchSuccessDate != null && ((object)_automaticUpdates.Results.LastSearchSuccessDate).GetType() == typeof(DateTime))
+                    if (_automaticUpdates.Results.LastSearchSuccessDate != null && _automaticUpdates.Results.LastSearchSuccessDate.GetType() == typeof(DateTime))
                     {
                         // The installation date is kept only when it exists and is later than the
                         // search date; otherwise the search date wins.
