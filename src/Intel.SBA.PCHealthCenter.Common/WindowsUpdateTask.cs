@@ -209,8 +209,7 @@ namespace Intel.SBA.PCHealthCenter.Common
                 {
                     // Enabled means the settings are writable. A COM failure is reported as not
                     // enabled.
-                    var enabled = !_automaticUpdates.Settings.ReadOnly;
-                    return enabled;
+                    return !_automaticUpdates.Settings.ReadOnly;
                 }
                 catch (Exception exception)
                 {
