@@ -136,7 +136,7 @@ namespace Intel.SBA.SoftwareMonitor.UI
                 return new RelayCommand<Window>((Window param) =>
                 {
                     var currentParam = param;
-                    Action<Window> mtd = (wnd) =>
+                    Action<Window> save = (wnd) =>
                     {
                         var login = new LoginService();
                         System.Security.SecureString password = null;
@@ -148,9 +148,9 @@ namespace Intel.SBA.SoftwareMonitor.UI
                              _applicationSettings.CheckConfiguredAndDirectToSetPasswordDialog()))
                         {
                             List<Software> monitoredSoftware =
-                                (from tasities in Tasks
-                                 where tasities.SoftwareModel.IsSelected != null && tasities.SoftwareModel.IsSelected == true
-                                 select tasities.SoftwareModel).ToList();
+                                (from task in Tasks
+                                 where task.SoftwareModel.IsSelected != null && task.SoftwareModel.IsSelected == true
+                                 select task.SoftwareModel).ToList();
 
                             //Check if there are to many selected software to be monitored
                             if (monitoredSoftware.Count > MaxSupportedSwToMonitor)
@@ -228,7 +228,7 @@ namespace Intel.SBA.SoftwareMonitor.UI
                         DetailsViewModel.AlertsViewModel.InvalidateFields();
                         if (DetailsViewModel.AlertsViewModel.IsValid)
                         {
-                            var dialog = new ProgressBarDialogView(mtd, currentParam)
+                            var dialog = new ProgressBarDialogView(save, currentParam)
                                          {
                                              DataContext = new ProgressBarDialogViewModel(),
                                              Owner = currentParam
@@ -267,7 +267,7 @@ namespace Intel.SBA.SoftwareMonitor.UI
 
                 if (softwareMonitorOrderAndDefaultData.SoftwarePriorityAndDefaultToMonitor != null && softwareMonitorOrderAndDefaultData.SoftwarePriorityAndDefaultToMonitor.Count > 0)
                 {
-                    foreach (SoftwarePriorityAndDefaultToMonitor result in softwareMonitorOrderAndDefaultData.SoftwarePriorityAndDefaultToMonitor)
+                    foreach (SoftwarePriorityAndDefaultToMonitor softwareDefault in softwareMonitorOrderAndDefaultData.SoftwarePriorityAndDefaultToMonitor)
                     {
                         bool found = false;
                         // The first task with a matching Guid gets the default; entries whose Guid
@@ -275,9 +275,9 @@ namespace Intel.SBA.SoftwareMonitor.UI
                         for (int i = 0; i < Tasks.Count && !found; i++)
                         {
                             SoftwareMonitorTaskViewModel taskModel = Tasks[i];
-                            if (taskModel.Guid == result.ApplicationGUID)
+                            if (taskModel.Guid == softwareDefault.ApplicationGUID)
                             {
-                                taskModel.IsSelected = result.DefaultToMonitor;
+                                taskModel.IsSelected = softwareDefault.DefaultToMonitor;
                                 found = true;
                             }
                         }
