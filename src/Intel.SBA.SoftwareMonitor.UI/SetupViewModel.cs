@@ -135,7 +135,6 @@ namespace Intel.SBA.SoftwareMonitor.UI
             {
                 return new RelayCommand<Window>((Window param) =>
                 {
-                    var currentParam = param;
                     Action<Window> save = (wnd) =>
                     {
                         var login = new LoginService();
@@ -228,10 +227,10 @@ namespace Intel.SBA.SoftwareMonitor.UI
                         DetailsViewModel.AlertsViewModel.InvalidateFields();
                         if (DetailsViewModel.AlertsViewModel.IsValid)
                         {
-                            var dialog = new ProgressBarDialogView(save, currentParam)
+                            var dialog = new ProgressBarDialogView(save, param)
                                          {
                                              DataContext = new ProgressBarDialogViewModel(),
-                                             Owner = currentParam
+                                             Owner = param
                                          };
 
                             dialog.ShowDialog();
