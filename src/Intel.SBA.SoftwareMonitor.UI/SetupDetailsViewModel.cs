@@ -68,12 +68,12 @@ namespace Intel.SBA.SoftwareMonitor.UI
                 IEnumerable<Software> monitoredSw;
                 Service.GetMonitoredSoftwares(out monitoredSw);
 
-                IEnumerable<SoftwareData> intelSoftwareMonitorData = Service.GetIsvSwMonitorData();    
+                IEnumerable<SoftwareData> isvSoftwareMonitorData = Service.GetIsvSwMonitorData();    
 
                 bool allSoftwaresFound = true;
                 List <Software> monitoredSoftware =
                     SoftwareMonitorCommonViewModel.GetAllSoftwares(monitoredSw.ToList(),
-                                                                   intelSoftwareMonitorData.ToList(),
+                                                                   isvSoftwareMonitorData.ToList(),
                                                                    out allSoftwaresFound);
                 _monitoredSoftware = monitoredSoftware;
 
