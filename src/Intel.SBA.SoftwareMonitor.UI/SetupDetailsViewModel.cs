@@ -71,11 +71,10 @@ namespace Intel.SBA.SoftwareMonitor.UI
                 IEnumerable<SoftwareData> isvSoftwareMonitorData = Service.GetIsvSwMonitorData();    
 
                 bool allSoftwaresFound = true;
-                List <Software> monitoredSoftware =
+                _monitoredSoftware =
                     SoftwareMonitorCommonViewModel.GetAllSoftwares(monitoredSw.ToList(),
                                                                    isvSoftwareMonitorData.ToList(),
                                                                    out allSoftwaresFound);
-                _monitoredSoftware = monitoredSoftware;
 
                 // Missing software is reported to the user and logged, but the entries that were
                 // found are still returned.
