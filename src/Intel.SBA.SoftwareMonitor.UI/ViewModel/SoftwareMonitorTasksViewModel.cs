@@ -56,22 +56,22 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
         {
             get
             {
-                var mTasks = new ObservableCollection<SoftwareMonitorTaskViewModel>
+                var allTasks = new ObservableCollection<SoftwareMonitorTaskViewModel>
                     (MonitoredSoftware.Select(software => new SoftwareMonitorTaskViewModel(software)));
                 // Setting NeedRepair here raises PropertyChanged, which SummaryViewModel uses to
                 // show or hide the repair button.
-                NeedRepair = mTasks.Any(task => task.IsFailed && task.SoftwareModel.Type == SoftwareType.Service);
+                NeedRepair = allTasks.Any(task => task.IsFailed && task.SoftwareModel.Type == SoftwareType.Service);
 
                 // When nothing is selected every task is shown; otherwise only the selected tasks
                 // are shown.
-                if (mTasks.All(task => task.SoftwareModel.IsSelected == null || !task.SoftwareModel.IsSelected.Value))
+                if (allTasks.All(task => task.SoftwareModel.IsSelected == null || !task.SoftwareModel.IsSelected.Value))
                 {
-                    return mTasks;
+                    return allTasks;
                 }
                 var tasks = new ObservableCollection<SoftwareMonitorTaskViewModel>();
                 foreach (
                         SoftwareMonitorTaskViewModel task in
-                                mTasks.Where(
+                                allTasks.Where(
                                         task =>
                                         task.SoftwareModel.IsSelected != null && task.SoftwareModel.IsSelected.Value))
                 {
@@ -85,13 +85,13 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
         {
             get
             {
-                IEnumerable<Software> mMonitoredSoftware;
-                // mMonitoredSoftware is passed to ToList, so a null result from the service would
+                IEnumerable<Software> monitoredSoftware;
+                // monitoredSoftware is passed to ToList, so a null result from the service would
                 // throw here.
-                Service.GetMonitoredSoftwares(out mMonitoredSoftware);
+                Service.GetMonitoredSoftwares(out monitoredSoftware);
                 bool xmlSucceded;
                 List<Software> retSoftwares =
-                        SoftwareMonitorCommonViewModel.GetAllSoftwares(mMonitoredSoftware.ToList(),
+                        SoftwareMonitorCommonViewModel.GetAllSoftwares(monitoredSoftware.ToList(),
                                                                        Service.GetIsvSwMonitorData().ToList(),
                                                                        out xmlSucceded);
                 return retSoftwares;
