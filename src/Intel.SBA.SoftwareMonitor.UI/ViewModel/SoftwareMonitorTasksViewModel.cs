@@ -90,11 +90,9 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                 // throw here.
                 Service.GetMonitoredSoftwares(out monitoredSoftware);
                 bool xmlSucceded;
-                List<Software> retSoftwares =
-                        SoftwareMonitorCommonViewModel.GetAllSoftwares(monitoredSoftware.ToList(),
-                                                                       Service.GetIsvSwMonitorData().ToList(),
-                                                                       out xmlSucceded);
-                return retSoftwares;
+                return SoftwareMonitorCommonViewModel.GetAllSoftwares(monitoredSoftware.ToList(),
+                                                                      Service.GetIsvSwMonitorData().ToList(),
+                                                                      out xmlSucceded);
             }
         }
 
