@@ -27,11 +27,11 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
             {
                 return softwares;
             }
-            SoftwareMonitorXmlData data;
+            SoftwareMonitorXmlData softwareMonitorIntelData;
             SoftwareMonitorXmlData softwareMonitorOtherData;
             try
             {
-                data = IntelSoftwareMonitorData.Load();
+                softwareMonitorIntelData = IntelSoftwareMonitorData.Load();
                 softwareMonitorOtherData = NonIntelSoftwareMonitorData.Load();
             }
             catch (Exception e)
@@ -48,7 +48,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
             try
             {
                 // update the state of the Apps that are currently being monitored from XML file
-                foreach (var applicationData in data.SoftwareData)
+                foreach (var applicationData in softwareMonitorIntelData.SoftwareData)
                 {
                     // The cap counts the monitored list together with the entries collected for
                     // addition, so the final list does not exceed it.
@@ -144,9 +144,9 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
 
                 // Join intel and Non Intel software
                 // A copy, so the ISV entries are not appended to the cached XML data's own list.
-                List<SoftwareData> softwareOtherSoftwareData = new List<SoftwareData>(softwareMonitorOtherData.SoftwareData);
-                softwareOtherSoftwareData.AddRange(isvSw);
-                foreach (var applicationData in softwareOtherSoftwareData)
+                List<SoftwareData> otherSoftwareData = new List<SoftwareData>(softwareMonitorOtherData.SoftwareData);
+                otherSoftwareData.AddRange(isvSw);
+                foreach (var applicationData in otherSoftwareData)
                 {
                     // The cap again counts the monitored list and the entries collected for
                     // addition.
