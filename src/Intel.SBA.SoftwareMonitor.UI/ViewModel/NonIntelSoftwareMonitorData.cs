@@ -42,15 +42,15 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                                 // into one list; a failing file is logged and the others still
                                 // load.
                                 FileInfo[] files = directory.GetFiles(LocalizedMessages.GetMessage(NonLocalizedMessagesId.SoftwareMonitorData)+ "*.xml");
-                                foreach (FileInfo sensorFilesInfo in files)
+                                foreach (FileInfo fileInfo in files)
                                 {
                                     // The IntelEPL file is skipped here even if it matches the
                                     // search pattern, so its entries are not loaded twice.
-                                    if (sensorFilesInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.IntelSoftwareMonitorData))
+                                    if (fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.IntelSoftwareMonitorData))
                                     {
                                         try
                                         {
-                                            FileInfo info = sensorFilesInfo;
+                                            FileInfo info = fileInfo;
                                             SoftwareMonitorXmlData data = CertifiedXml.LoadOrConfirmUnsigned(() =>
                                                 Load(info.FullName, XmlFileSecurity.Signed, !LoadDefault));
 
