@@ -44,7 +44,7 @@ namespace Intel.SBA.SoftwareMonitor.UI.ViewModel
                                 FileInfo[] files = directory.GetFiles(LocalizedMessages.GetMessage(NonLocalizedMessagesId.SoftwareMonitorData)+ "*.xml");
                                 foreach (FileInfo fileInfo in files)
                                 {
-                                    // The IntelEPL file is skipped here even if it matches the
+                                    // The IntelSoftwareMonitorData file is skipped here even if it matches the
                                     // search pattern, so its entries are not loaded twice.
                                     if (fileInfo.Name != LocalizedMessages.GetMessage(NonLocalizedMessagesId.IntelSoftwareMonitorData))
                                     {
